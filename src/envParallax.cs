@@ -1,0 +1,70 @@
+using UnityEngine;
+
+/// <summary>
+/// Moves the background toward the player with a lag: one third of horizontal and one sixth of
+/// vertical player travel is subtracted.
+/// </summary>
+public class envParallax : MonoBehaviour {
+
+    public GameObject Player;
+    Vector2 startPos;
+    Vector2 playerStartPos;
+    int divX = 3;
+    int divY = 6;
+    Vector2 playerPos;
+    Vector3 targetPos;
+    float diff;
+    float diffY;
+    Vector3 smoothPosition;
+    Vector2 Diff = Vector2.zero;
+    bool isMetTheBoss;
+    bool isPositionReset;
+    bool isScreenFixed;
+    OruController controller;
+
+    // Use this for initialization
+    void Start () {
+        
+        playerStartPos = Player.transform.position;
+        controller = Player.GetComponent<OruController>();
+    }
+	
+	void FixedUpdate () {
+		// Consumes the revive flag, so no other script sees it after this step.
+		if (controller.revive){
+			controller.revive = false;
+			isScreenFixed = false;
+			playerStartPos = Player.transform.position;
+			isPositionReset = false;
+			Diff = Vector2.zero;
+		}
+        // During the boss fight the background stays put unless resetEnvPosition is set.
+        if (!controller.finalBoss || controller.resetEnvPosition){
+			isScreenFixed = false;
+        playerPos = Player.transform.position;
+        if (isPositionReset){
+            playerStartPos = Player.transform.position;
+            // Turns the frozen background position into an offset so the background resumes from
+            // where it stopped instead of jumping.
+            Diff.x = Player.transform.position.x - Diff.x;
+            Diff.y = Player.transform.position.y - Diff.y;
+            isPositionReset = false;
+        }
+        diff = ((float)playerPos.x - (float)playerStartPos.x) / divX;
+        diffY = ((float)playerPos.y - (float)playerStartPos.y) / divY;
+        targetPos = new Vector2(playerPos.x - Diff.x, playerPos.y - Diff.y);
+        targetPos.x -= (diff);
+        targetPos.y -= (diffY);
+        // Lerp by 4 x deltaTime eases about 8% of the remaining gap per 0.02 s step.
+        smoothPosition = Vector3.Lerp(transform.position, targetPos, 4 * Time.deltaTime);
+        this.transform.position = smoothPosition;
+        }
+        else {
+			if (!isScreenFixed){
+            Diff = this.transform.position;
+            isPositionReset = true;
+			isScreenFixed = true;
+			}
+	}
+    }
+}
