@@ -801,6 +801,14 @@ public class OruController : MonoBehaviour
 	}
 
 	
+// Queued by Invoke while health is at or below zero; a revive before it fires keeps the death
+// screen away.
+void PlayerDeath()
+{
+	if (health <= 0)
+		mainCam.GetComponent<CameraFollow>().playerDead = true;
+}
+
 public static Vector2 toVector2(Vector3 vec3)
 {
 	return new Vector2(vec3.x, vec3.y);
