@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// Scene 0 is the splash, 1 the main menu, and every later index a short level. Placeholder clips,
 /// materials and sprites stand for the art. Tests reuse these builders for their own scenes.
 /// </summary>
-public static class GameScenes
+public static partial class GameScenes
 {
     public const int GroundLayer = 8, EnemyLayer = 9, SemisolidLayer = 10, PlayerLayer = 12, PowerLayer = 13,
         CeilingLayer = 14, ThrownLayer = 16, BulletLayer = 17, ArrowLayer = 18;
