@@ -184,7 +184,7 @@ public static partial class GameScenes
             lm.star2 = Obj("Star2", button.transform);
             lm.star3 = Obj("Star3", button.transform);
             lm.Number = Label("Number", button.transform);
-            lm.LockedStone = Obj("LockedStone", canvas.transform);
+            if (level > 0) lm.LockedStone = Obj("LockedStone", canvas.transform);
         }
 
         var coins = Obj("LevelMenuCoins", canvas.transform).AddComponent<LevelMenuCoins>();
@@ -193,8 +193,9 @@ public static partial class GameScenes
         Label("CoinsText", panel.transform);
         coins.RewardedPromptSound = Clip("reward");
         coins.RewardPrompt = Obj("RewardPrompt", canvas.transform);
-        Label("RewardText", coins.RewardPrompt.transform, "+100 coins");
-        UIButton("RewardOk", coins.RewardPrompt.transform, coins.HidePrompt);
+        var rewardPanel = Obj("RewardPanel", coins.RewardPrompt.transform);
+        Label("RewardText", rewardPanel.transform, "+100 coins");
+        UIButton("RewardOk", rewardPanel.transform, coins.HidePrompt);
         coins.RewardPrompt.SetActive(false);
         var free = UIButton("FreeCoinsButton", canvas.transform, () => ads.showRewardedAd(1));
         coins.FreeCoinsButton = free.gameObject;
