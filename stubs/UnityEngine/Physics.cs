@@ -107,12 +107,15 @@ namespace UnityEngine
                 if (b.bodyType != RigidbodyType2D.Static) b.transform.position += (Vector3)(b.velocity * dt);
             }
             var colliders = Colliders();
+            // Bodies are pushed out of other dynamic bodies first and out of fixed colliders last,
+            // so a body carrying another is not pressed into the ground under it.
+            var fixedLast = colliders.OrderBy(c => IsDynamic(c.attachedRigidbody) ? 0 : 1).ToList();
             for (int pass = 0; pass < 2; pass++)
                 foreach (var a in colliders)
                 {
                     var body = a.attachedRigidbody;
                     if (a.isTrigger || body == null || body.bodyType != RigidbodyType2D.Dynamic) continue;
-                    foreach (var b in colliders)
+                    foreach (var b in fixedLast)
                         if (!b.isTrigger && b.attachedRigidbody != body && Overlap(a, b, 0)) PushOut(a, b, body);
                 }
             SendContacts(colliders);
