@@ -2,8 +2,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Main camera: eases to the target, widens the view while zoomOut is set, shakes briefly on
-/// shake, and holds still with the death screen shown while playerDead is set.
+/// Main camera: eases to the target and widens the view while zoomOut is set (both only while
+/// follow is set), shakes briefly on shake, and holds still with the death screen shown while
+/// playerDead is set.
 /// </summary>
 public class CameraFollow : MonoBehaviour {
 
@@ -46,8 +47,11 @@ public class CameraFollow : MonoBehaviour {
 			place.z = -10;
 		}
 
-		float size = zoomOut ? startSize * zoomOutSize : startSize;
-		cam.orthographicSize = Mathf.Lerp (cam.orthographicSize, size, 2 * Time.deltaTime);
+		// While follow is cleared, the zone holding the view sets the size itself.
+		if (follow) {
+			float size = zoomOut ? startSize * zoomOutSize : startSize;
+			cam.orthographicSize = Mathf.Lerp (cam.orthographicSize, size, 2 * Time.deltaTime);
+		}
 
 		shakeOffset = Vector3.zero;
 		if (shake) {

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Keyboard input for the player: arrows run, Space jumps, X shoots. stopMoving stops the player
-/// for one frame and is cleared.
+/// until an arrow or Space is pressed again, as a held on-screen button would be let go.
 /// </summary>
 public class playerController : MonoBehaviour {
 
@@ -17,8 +17,9 @@ public class playerController : MonoBehaviour {
 		if (stopMoving) {
 			player.StartMoving (0);
 			player.PlayerJump (0);
+			if (!Input.GetKeyDown (KeyCode.LeftArrow) && !Input.GetKeyDown (KeyCode.RightArrow) && !Input.GetKeyDown (KeyCode.Space))
+				return;
 			stopMoving = false;
-			return;
 		}
 
 		int h = 0;
