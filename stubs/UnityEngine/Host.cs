@@ -13,7 +13,7 @@ namespace UnityEngine
     public static class Host
     {
         internal class Routine { public MonoBehaviour owner; public Stack<IEnumerator> stack = new Stack<IEnumerator>(); public float wakeAt; public int frame; public Routine waitFor; public bool done; }
-        class Pending { public MonoBehaviour target; public string method; public float due, repeat; }
+        class Pending { public MonoBehaviour target; public string method; public float due; }
         class Doomed { public Object obj; public float due; }
 
         static readonly List<GameObject> all = new List<GameObject>();
@@ -131,7 +131,7 @@ namespace UnityEngine
         }
 
         /// <summary>Sends a message to a behaviour by name, whatever the method's access.</summary>
-        public static bool Send(Component target, string message, params object[] args)
+        internal static bool Send(Component target, string message, params object[] args)
         {
             var type = target.GetType();
             if (!methods.TryGetValue((type, message), out var m))
@@ -188,19 +188,17 @@ namespace UnityEngine
                 }
         }
 
-        internal static void AddInvoke(MonoBehaviour target, string method, float time, float repeat)
-            => invokes.Add(new Pending { target = target, method = method, due = Time.time + time, repeat = repeat });
+        internal static void AddInvoke(MonoBehaviour target, string method, float time)
+            => invokes.Add(new Pending { target = target, method = method, due = Time.time + time });
         internal static void CancelInvokes(MonoBehaviour target, string method)
             => invokes.RemoveAll(p => p.target == (Object)target && (method == null || p.method == method));
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-            => invokes.Any(p => ReferenceEquals(p.target, target) && p.method == method);
 
         static void RunInvokes()
         {
             foreach (var p in invokes.Where(p => p.due <= Time.time + 1e-4f).ToArray())
             {
-                if (p.repeat > 0) p.due += p.repeat; else invokes.Remove(p);
-                if (p.target.destroyed) { invokes.Remove(p); continue; }
+                invokes.Remove(p);
+                if (p.target.destroyed) continue;
                 if (p.target.gameObject.activeInHierarchy) Send(p.target, p.method);
             }
         }
@@ -307,29 +305,20 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; } = 0.02f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float unscaledDeltaTime => fixedDeltaTime;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
-        public static float timeSinceLevelLoad => time;
     }
 
-    public enum KeyCode
-    {
-        None, Backspace, Tab, Return, Escape, Space,
-        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow, DownArrow, RightArrow, LeftArrow, LeftControl, RightControl, LeftShift, RightShift, Mouse0,
-    }
+    public enum KeyCode { Escape, Space, X, LeftArrow, RightArrow }
 
     public static class Input
     {
-        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
         public static bool GetKey(KeyCode k) => held.Contains(k);
         public static bool GetKeyDown(KeyCode k) => down.Contains(k);
-        public static bool GetKeyUp(KeyCode k) => up.Contains(k);
         internal static void Press(KeyCode k) { if (held.Add(k)) down.Add(k); }
-        internal static void Release(KeyCode k) { if (held.Remove(k)) up.Add(k); }
-        internal static void EndFrame() { down.Clear(); up.Clear(); }
+        internal static void Release(KeyCode k) => held.Remove(k);
+        internal static void EndFrame() => down.Clear();
         internal static void Reset() { held.Clear(); EndFrame(); }
     }
 
@@ -341,11 +330,8 @@ namespace UnityEngine
             Host.log.Add(line);
             Console.WriteLine(line);
         }
-        public static void LogWarning(object message) => Log(message);
-        public static void LogError(object message) => Log(message);
         public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
     }
 
     public static class Application

@@ -20,15 +20,8 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name;
 
-        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
             => Instantiate(original, (Vector3?)position, rotation);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            T copy = Instantiate(original, null);
-            Host.GameObjectOf(copy).transform.SetParent(parent, false);
-            return copy;
-        }
         static T Instantiate<T>(T original, Vector3? position, Quaternion rotation = default) where T : Object
         {
             GameObject source = Host.GameObjectOf(original);
@@ -73,7 +66,6 @@ namespace UnityEngine
         public bool activeSelf => activeSelfField;
         [Obsolete] public bool active { get => activeInHierarchy; set => SetActive(value); }
         public bool activeInHierarchy => !destroyed && activeSelfField && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public SceneManagement.Scene scene => SceneManagement.SceneManager.GetActiveScene();
 
         public void SetActive(bool value)
         {
@@ -133,7 +125,6 @@ namespace UnityEngine
             Host.Added(c);
             return c;
         }
-        public bool CompareTag(string t) => tag == t;
 
         /// <summary>A UI object's Transform is a RectTransform: it takes the old one's place, children and parent.</summary>
         RectTransform UseRect(RectTransform rect)
@@ -150,7 +141,6 @@ namespace UnityEngine
 
         public static GameObject Find(string name) => Host.Live().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         public static GameObject FindGameObjectWithTag(string tag) => Host.Live().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject[] FindGameObjectsWithTag(string tag) => Host.Live().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
     }
 
@@ -163,7 +153,6 @@ namespace UnityEngine
         public Component GetComponent(Type t) => gameObject.GetComponent(t);
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
-        public bool CompareTag(string t) => gameObject.tag == t;
 
         /// <summary>Engine components copy all their state; scripts copy what Unity would serialize.</summary>
         internal virtual Component CloneFor(GameObject owner)
@@ -193,7 +182,6 @@ namespace UnityEngine
                 if (awoken && gameObject.activeInHierarchy) Host.Send(this, value ? "OnEnable" : "OnDisable");
             }
         }
-        public bool isActiveAndEnabled => enabledField && gameObject.activeInHierarchy;
         internal virtual void Wake() { }
     }
 
@@ -218,23 +206,17 @@ namespace UnityEngine
             return c;
         }
 
-        public void Invoke(string methodName, float time) => Host.AddInvoke(this, methodName, time, -1);
-        public void InvokeRepeating(string methodName, float time, float rate) => Host.AddInvoke(this, methodName, time, rate);
-        public void CancelInvoke() => Host.CancelInvokes(this, null);
+        public void Invoke(string methodName, float time) => Host.AddInvoke(this, methodName, time);
         public void CancelInvoke(string methodName) => Host.CancelInvokes(this, methodName);
-        public bool IsInvoking(string methodName) => Host.IsInvoking(this, methodName);
         public Coroutine StartCoroutine(IEnumerator routine) => Host.StartRoutine(this, routine);
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.routine.done = true; }
         public void StopAllCoroutines() { foreach (var r in routines) r.done = true; routines.Clear(); }
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class Coroutine { internal Host.Routine routine; }
     public class YieldInstruction { }
     public class WaitForSeconds : YieldInstruction { public float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-    public class WaitForFixedUpdate : YieldInstruction { }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentField;
         internal readonly List<Transform> children = new List<Transform>();
@@ -246,7 +228,6 @@ namespace UnityEngine
         public Transform root => parentField == null ? this : parentField.root;
         public int childCount => children.Count;
         public Transform GetChild(int i) => children[i];
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
         public Transform Find(string n)
         {
             Transform t = this;
@@ -268,8 +249,6 @@ namespace UnityEngine
 
         public Vector3 localPosition { get => localPos; set => localPos = value; }
         public Vector3 localScale { get => localScaleField; set => localScaleField = value; }
-        public Vector3 localEulerAngles { get => Normalize(localEuler); set => localEuler = value; }
-        public Quaternion localRotation { get => Quaternion.Euler(localEuler); set => localEuler = value.euler; }
         public Vector3 lossyScale => parentField == null ? localScaleField : Vector3.Scale(parentField.lossyScale, localScaleField);
 
         public Vector3 position
@@ -295,15 +274,10 @@ namespace UnityEngine
         public Quaternion rotation { get => Quaternion.Euler(eulerAngles); set => eulerAngles = value.euler; }
         public Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;
-        public Vector3 forward => rotation * Vector3.forward;
 
         static float Wrap(float a) { a %= 360f; if (a < 0) a += 360f; if (a > 359.9995f) a = 0; return a; }
         static Vector3 Normalize(Vector3 e) => new Vector3(Wrap(e.x), Wrap(e.y), Wrap(e.z));
 
-        public void Translate(Vector3 d) => position += rotation * d;
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-        public void Rotate(float x, float y, float z) => localEuler += new Vector3(x, y, z);
-        public void Rotate(Vector3 e) => localEuler += e;
         /// <summary>Turns the position about point by angle degrees around axis (the scripts use the z axis) and the object with it.</summary>
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {
@@ -314,8 +288,6 @@ namespace UnityEngine
             position = point + new Vector3(d.x * c - d.y * s, d.x * s + d.y * c, d.z);
             var e = eulerAngles; e.z += angle * (axis.z >= 0 ? 1 : -1); eulerAngles = e;
         }
-        public void LookAt(Transform target) { }
-        public bool IsChildOf(Transform t) => this == t || (parentField != null && parentField.IsChildOf(t));
 
         internal override Component CloneFor(GameObject owner) => owner.transform;
     }
@@ -323,6 +295,5 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta;
-        public Vector2 anchoredPosition { get => localPosition; set => localPosition = value; }
     }
 }

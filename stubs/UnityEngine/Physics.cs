@@ -14,17 +14,12 @@ namespace UnityEngine
         public Vector2 velocity;
         public float angularVelocity;
         public float gravityScale = 1f;
-        public float mass = 1f;
-        public bool freezeRotation;
-        public bool simulated = true;
         public RigidbodyType2D bodyType = RigidbodyType2D.Dynamic;
         public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
-        public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
-        public void MovePosition(Vector2 p) => position = p;
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
         {
             if (bodyType != RigidbodyType2D.Dynamic) return;
-            velocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.fixedDeltaTime;
+            velocity += mode == ForceMode2D.Impulse ? force : force * Time.fixedDeltaTime;
         }
     }
 
@@ -46,7 +41,7 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1, 1);
         internal override Vector2 HalfSize { get { var s = transform.lossyScale; return new Vector2(Mathf.Abs(size.x * s.x), Mathf.Abs(size.y * s.y)) / 2; } }
     }
 
@@ -56,31 +51,22 @@ namespace UnityEngine
         internal override Vector2 HalfSize { get { var s = transform.lossyScale; float r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y)); return new Vector2(r, r); } }
     }
 
-    public struct ContactPoint2D { public Vector2 point, normal; }
-
     public class Collision2D
     {
-        public Collider2D collider, otherCollider;
-        public Rigidbody2D rigidbody => collider.attachedRigidbody;
+        public Collider2D collider;
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-        public Vector2 relativeVelocity;
-        public ContactPoint2D[] contacts = new ContactPoint2D[0];
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point, normal;
-        public float distance, fraction;
-        public Transform transform => collider ? collider.transform : null;
         public static implicit operator bool(RaycastHit2D h) => h.collider;
     }
 
     public static class Physics2D
     {
         public static Vector2 gravity = new Vector2(0, -9.81f);
-        public const int AllLayers = -1, DefaultRaycastLayers = -5;
+        public const int DefaultRaycastLayers = -5;
         static Dictionary<(Collider2D, Collider2D), bool> contacts = new Dictionary<(Collider2D, Collider2D), bool>();
         const float Touch = 0.01f;
 
@@ -100,7 +86,7 @@ namespace UnityEngine
         internal static void Simulate(float dt)
         {
             var bodies = Host.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Rigidbody2D>()
-                             .Where(b => b.simulated && !b.destroyed).ToList();
+                             .Where(b => !b.destroyed).ToList();
             foreach (var b in bodies)
             {
                 if (b.bodyType == RigidbodyType2D.Dynamic) b.velocity += gravity * b.gravityScale * dt;
@@ -172,12 +158,7 @@ namespace UnityEngine
         static void One(Collider2D self, Collider2D other, string message, bool trigger)
         {
             if (self.destroyed || other.destroyed || !self.gameObject.activeInHierarchy) return;
-            object arg = trigger ? other : new Collision2D
-            {
-                collider = other, otherCollider = self,
-                relativeVelocity = (other.attachedRigidbody ? other.attachedRigidbody.velocity : Vector2.zero) - (self.attachedRigidbody ? self.attachedRigidbody.velocity : Vector2.zero),
-                contacts = new[] { new ContactPoint2D { point = (self.Center + other.Center) / 2, normal = (self.Center - other.Center).normalized } },
-            };
+            object arg = trigger ? other : new Collision2D { collider = other };
             Host.SendToObject(self.gameObject, message, arg);
         }
 
@@ -193,8 +174,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers) => OverlapCircle(point, 0, layerMask);
-
         public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask = DefaultRaycastLayers)
         {
             var best = new RaycastHit2D();
@@ -205,13 +184,10 @@ namespace UnityEngine
                 if (!InMask(c, layerMask)) continue;
                 float t0 = 0, t1 = 1;
                 if (!Slab(start.x, d.x, c.Min.x, c.Max.x, ref t0, ref t1) || !Slab(start.y, d.y, c.Min.y, c.Max.y, ref t0, ref t1)) continue;
-                if (t0 < bestT) { bestT = t0; best = new RaycastHit2D { collider = c, point = start + d * t0, fraction = t0, distance = d.magnitude * t0 }; }
+                if (t0 < bestT) { bestT = t0; best = new RaycastHit2D { collider = c }; }
             }
             return best;
         }
-
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = 1000f, int layerMask = DefaultRaycastLayers)
-            => Linecast(origin, origin + direction.normalized * distance, layerMask);
 
         static bool Slab(float s, float d, float min, float max, ref float t0, ref float t1)
         {

@@ -9,8 +9,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public int buildIndex { get; internal set; }
-        public string name => "Scene" + buildIndex;
-        public bool IsValid() => true;
     }
 
     public static class SceneManager
@@ -18,7 +16,6 @@ namespace UnityEngine.SceneManagement
         static Scene active;
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
         public static Scene GetActiveScene() => active;
-        public static int sceneCountInBuildSettings = 14;
 
         /// <summary>Loads at the end of the frame: every object not kept is destroyed, then sceneLoaded is raised.</summary>
         public static void LoadScene(int sceneBuildIndex) => LoadScene(sceneBuildIndex, LoadSceneMode.Single);

@@ -11,27 +11,20 @@ namespace UnityEngine.Advertisements
     public class ShowOptions
     {
         public Action<ShowResult> resultCallback;
-        public string gamerSid;
     }
 
     public static class Advertisement
     {
         public static bool isInitialized { get; private set; }
         public static bool isShowing { get; private set; }
-        public static bool isSupported => true;
-        public static bool testMode { get; private set; }
 
         public static void Initialize(string gameId, bool testMode)
         {
             isInitialized = true;
-            Advertisement.testMode = testMode;
         }
 
-        public static bool IsReady() => isInitialized;
         public static bool IsReady(string placementId) => isInitialized;
 
-        public static void Show() => Show(null, null);
-        public static void Show(string placementId) => Show(placementId, null);
         public static void Show(string placementId, ShowOptions options)
         {
             var result = Host.nextAdResult;
@@ -46,7 +39,7 @@ namespace UnityEngine.Advertisements
 
 namespace UnityEngine.Analytics
 {
-    public enum AnalyticsResult { Ok, NotInitialized, AnalyticsDisabled, TooManyItems, SizeLimitReached, TooManyRequests, InvalidData, UnsupportedPlatform }
+    public enum AnalyticsResult { Ok }
 
     public static class Analytics
     {
@@ -56,6 +49,5 @@ namespace UnityEngine.Analytics
             Debug.Log("Analytics " + customEventName + " {" + data + "}");
             return AnalyticsResult.Ok;
         }
-        public static AnalyticsResult CustomEvent(string customEventName) => CustomEvent(customEventName, null);
     }
 }

@@ -4,15 +4,12 @@ using System.Collections.Generic;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     public class UnityEvent
     {
         internal List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
-        public void RemoveAllListeners() => listeners.Clear();
         public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
     }
 }
@@ -30,27 +27,21 @@ namespace UnityEngine.UI
     public class Text : Graphic
     {
         public string text = "";
-        public int fontSize = 14;
     }
 
     public class Image : Graphic
     {
-        public Sprite sprite;
-        public float fillAmount = 1f;
     }
-
-    public class Canvas : Behaviour { }
 
     public struct ColorBlock
     {
-        public Color normalColor, highlightedColor, pressedColor, disabledColor;
-        public static ColorBlock defaultColorBlock => new ColorBlock { normalColor = Color.white, highlightedColor = Color.white, pressedColor = Color.white, disabledColor = Color.white };
+        public Color normalColor;
     }
 
     public class Selectable : Behaviour
     {
         public bool interactable = true;
-        public ColorBlock colors = ColorBlock.defaultColorBlock;
+        public ColorBlock colors = new ColorBlock { normalColor = Color.white };
         public bool IsInteractable() => interactable && enabled;
     }
 
@@ -69,8 +60,8 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        public float minValue = 0f, maxValue = 1f;
+        public float maxValue = 1f;
         float valueField;
-        public float value { get => valueField; set => valueField = Mathf.Clamp(value, minValue, maxValue); }
+        public float value { get => valueField; set => valueField = Mathf.Clamp(value, 0, maxValue); }
     }
 }
