@@ -17,14 +17,13 @@ namespace UnityEngine
         public string sortingLayerName = "Default";
         public int sortingOrder;
         public int sortingLayerID;
-        public virtual Bounds bounds => new Bounds { center = transform.position, extents = Vector3.zero };
     }
 
     public class SpriteRenderer : Renderer
     {
         public Color color = Color.white;
         /// <summary>A sprite is one unit square, scaled by its transform.</summary>
-        public override Bounds bounds
+        public Bounds bounds
         {
             get { var s = transform.lossyScale; return new Bounds { center = transform.position, extents = new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), 0) / 2 }; }
         }

@@ -21,14 +21,13 @@ namespace UnityEngine
         public override string ToString() => name;
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-            => Instantiate(original, (Vector3?)position, rotation);
-        static T Instantiate<T>(T original, Vector3? position, Quaternion rotation = default) where T : Object
         {
             GameObject source = Host.GameObjectOf(original);
             var map = new Dictionary<Object, Object>();
             GameObject copy = source.CloneTree(null, map);
             copy.name = source.name + "(Clone)";
-            if (position.HasValue) { copy.transform.position = position.Value; copy.transform.rotation = rotation; }
+            copy.transform.position = position;
+            copy.transform.rotation = rotation;
             foreach (var pair in map) Host.Remap(pair.Value, map);
             copy.isPrefab = false;
             copy.WakeTree();
@@ -51,7 +50,6 @@ namespace UnityEngine
         public Transform transform { get; private set; }
         public GameObject gameObject => this;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;

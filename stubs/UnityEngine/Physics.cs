@@ -35,7 +35,6 @@ namespace UnityEngine
         internal Vector2 Center => transform.position + transform.rotation * Vector3.Scale(transform.lossyScale, offset);
         internal Vector2 Min => Center - HalfSize;
         internal Vector2 Max => Center + HalfSize;
-        public Bounds bounds => new Bounds { center = Center, extents = HalfSize };
         internal bool Live => enabled && !destroyed && gameObject.activeInHierarchy && !Host.InPrefab(gameObject);
     }
 
