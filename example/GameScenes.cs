@@ -171,6 +171,7 @@ public static partial class GameScenes
         UIButton("Facebook", icons.transform, msb.FacebookButton);
         UIButton("Twitter", icons.transform, msb.TwitterButton);
         UIButton("Instagram", icons.transform, msb.InstagramButton);
+        icons.SetActive(false);
         UIButton("SoundButton", canvas.transform, msb.ToggleSound);
         UIButton("MusicButton", canvas.transform, msb.ToggleMusic);
 

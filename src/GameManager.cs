@@ -39,6 +39,7 @@ public class GameManager : MonoBehaviour {
 
 	void OnSceneLoaded (Scene scene, LoadSceneMode mode) {
 		currentScene = scene.buildIndex;
+		SoundManager.instance.UnMute ();
 		GameObject score = GameObject.Find ("ScoreText");
 		if (score) {
 			ScoreText = score.GetComponent<Text> ();

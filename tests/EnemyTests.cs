@@ -120,8 +120,10 @@ public class EnemyTests
         Host.Run(3);
         Assert.True(k.transform.GetChild(0).gameObject.activeSelf && GameScenes.MainCamera.GetComponent<CameraFollow>().shake);
         Assert.True(Oru.health < 100);
+        GameScenes.Pelt(k.transform.GetChild(0).gameObject, Oru.power1);
+        Assert.Equal(98.5f, k.enemyHealthBar.value);
         GameScenes.Pelt(k.gameObject, Oru.power3, 8);
-        Assert.Equal(68, k.enemyHealthBar.value);
+        Assert.Equal(66.5f, k.enemyHealthBar.value);
         Assert.True(DoorOpen);
         Assert.Equal("It's not over!", GameScenes.MainCamera.GetComponent<PauseScript>().notifyText.text);
         Host.Run(3);

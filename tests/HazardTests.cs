@@ -85,7 +85,7 @@ public class HazardTests
         Assert.False(rb.isKinematic);
         Assert.Equal(-0.25f, block.transform.position.y, 2);
         Assert.Equal(0.6f, GameScenes.Player.transform.position.y, 2);
-        Until(() => rb.isKinematic, 150);
+        Until(() => rb.isKinematic, 60);
         Assert.Equal(new Vector3(-4, 1.5f, 0), block.transform.position);
         Assert.Equal(Vector2.zero, rb.velocity);
     }

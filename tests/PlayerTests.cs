@@ -172,6 +172,7 @@ public class PlayerJobTests
         Host.Run(15);
         Assert.Equal(2, Host.log.Count(l => l == "Scene 2 loaded"));
         Assert.Equal(100f, Oru.health);
+        Assert.False(SoundManager.instance.GetComponent<AudioSource>().mute);
     }
 
     [Fact]

@@ -136,13 +136,13 @@ public class StartTests
         Play.Scene(1);
         var icons = Part("MoreButton/Icons");
         Click("MoreButton");
-        Assert.False(icons.activeSelf);
-        Click("MoreButton");
         Assert.True(icons.activeSelf);
+        Click("MoreButton");
+        Assert.False(icons.activeSelf);
         foreach (var (name, url) in new[] { ("Facebook", "https://www.facebook.com/samplegames/"),
             ("Twitter", "https://twitter.com/samplegames"), ("Instagram", "https://instagram.com/samplegames/") })
         {
-            icons.SetActive(true);
+            Click("MoreButton");
             Click("MoreButton/Icons/" + name);
             Assert.Equal("OpenURL " + url, Host.log.Last());
             Assert.False(icons.activeSelf);

@@ -112,10 +112,12 @@ namespace UnityEngine
             float min = Mathf.Min(Mathf.Min(left, right), Mathf.Min(down, up));
             Vector3 p = body.transform.position;
             var v = body.velocity;
-            if (min == up) { p.y += up; if (v.y < 0) v.y = 0; }
-            else if (min == down) { p.y -= down; if (v.y > 0) v.y = 0; }
-            else if (min == left) { p.x -= left; if (v.x > 0) v.x = 0; }
-            else { p.x += right; if (v.x < 0) v.x = 0; }
+            var under = b.attachedRigidbody;
+            var w = under != null && under.bodyType != RigidbodyType2D.Static ? under.velocity : Vector2.zero;
+            if (min == up) { p.y += up; v.y = Mathf.Max(v.y, w.y); }
+            else if (min == down) { p.y -= down; v.y = Mathf.Min(v.y, w.y); }
+            else if (min == left) { p.x -= left; v.x = Mathf.Min(v.x, w.x); }
+            else { p.x += right; v.x = Mathf.Max(v.x, w.x); }
             body.transform.position = p;
             body.velocity = v;
         }
@@ -159,6 +161,8 @@ namespace UnityEngine
             if (self.destroyed || other.destroyed || !self.gameObject.activeInHierarchy) return;
             object arg = trigger ? other : new Collision2D { collider = other };
             Host.SendToObject(self.gameObject, message, arg);
+            var body = self.attachedRigidbody;
+            if (body != null && body.gameObject != self.gameObject) Host.SendToObject(body.gameObject, message, arg);
         }
 
         public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask = DefaultRaycastLayers)
