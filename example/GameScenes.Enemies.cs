@@ -45,14 +45,7 @@ public static partial class GameScenes
     static Material FoeDefault => new Material { name = "Default" };
 
     /// <summary>The boss zone: a setCameraView at the boss, which the boss clears on its death.</summary>
-    public static setCameraView BossView(float x, float y)
-    {
-        var v = Obj("BossView", null, x, y).AddComponent<setCameraView>();
-        v.player = Player;
-        v.camera = MainCamera;
-        v.pos = new Vector3(x, y, -10);
-        return v;
-    }
+    public static setCameraView BossView(float x, float y) => CameraView(x, y, new Vector3(x, y, -10));
 
     public static Slider BossBar() => Bar("EnemyHealthBar", Obj("BossHUD").transform);
 
