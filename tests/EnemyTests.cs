@@ -168,8 +168,11 @@ public class EnemyTests
         Host.Run(2);
         Assert.True(c.transform.position.x > 15 && c.transform.eulerAngles.y == 180);
         GameScenes.Player.transform.position = new Vector3(17.5f, 0.1f, 0);
-        Host.Run(1.5f);
+        for (int i = 0; i < 75 && Oru.health == 100; i++) Host.Step();
         Assert.True(Oru.health < 100);
+        int hits = 0;
+        for (int i = 0; i < 20; i++) { float h = Oru.health; Host.Step(); if (Oru.health < h) hits++; }
+        Assert.True(hits >= 15, hits + " of 20");
     }
 
     [Fact]

@@ -115,9 +115,9 @@ namespace UnityEngine
             var under = b.attachedRigidbody;
             var w = under != null && under.bodyType != RigidbodyType2D.Static ? under.velocity : Vector2.zero;
             if (min == up) { p.y += up; v.y = Mathf.Max(v.y, w.y); }
-            else if (min == down) { p.y -= down; v.y = Mathf.Min(v.y, w.y); }
-            else if (min == left) { p.x -= left; v.x = Mathf.Min(v.x, w.x); }
-            else { p.x += right; v.x = Mathf.Max(v.x, w.x); }
+            else if (min == down) { p.y -= down; if (v.y > 0) v.y = 0; }
+            else if (min == left) { p.x -= left; if (v.x > 0) v.x = 0; }
+            else { p.x += right; if (v.x < 0) v.x = 0; }
             body.transform.position = p;
             body.velocity = v;
         }
