@@ -174,6 +174,7 @@ public class BatEnemy : MonoBehaviour {
                 if (Random.Range(0, 3) != 0 && shooter) {
                     GameManager.instance.PlayApplauseSound();
                 }
+                enabled = false;
                 Destroy(gameObject);
             }
         }

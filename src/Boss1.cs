@@ -104,8 +104,8 @@ public class Boss1 : MonoBehaviour {
 
 		}
 		else {
-			// This branch destroys the boss in the same step, so score, key and sounds happen only
-			// once.
+			// Destroy waits for the end of the frame, so the script is disabled here to keep score,
+			// key and sounds to this one step.
 			player.killedEnemies++;
 			player.killingPoints += killPoints;
 			GameObject p = Instantiate(points, transform.position, Quaternion.identity);
@@ -120,6 +120,7 @@ public class Boss1 : MonoBehaviour {
 				AudioSource.PlayClipAtPoint(deathVoice, GameManager.instance.mainCamPosition,1f);
 				GameManager.instance.PlayApplauseSound();
 			}
+			enabled = false;
 			Destroy(gameObject);
 		}
 	}

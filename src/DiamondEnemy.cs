@@ -137,6 +137,7 @@ public class DiamondEnemy : MonoBehaviour {
 			if (Random.Range(0,3) != 0){
 				GameManager.instance.PlayApplauseSound();
 			}
+			enabled = false;
 			Destroy (this.gameObject);
 		}
 	}

@@ -34,6 +34,7 @@ public class FadingScreen : MonoBehaviour {
 			alpha -= 0.01f;
 			if (alpha < 0f) {
 				delay -= Time.deltaTime;
+				alpha = 0f;
 				if (delay < 0){
 					fade = true;}
 				else {

@@ -145,7 +145,7 @@ public class KingGod : MonoBehaviour
                 setCameraView.GetComponent<setCameraView>().enemyAlive = false;
             }
         }
-        else if (health < 0.0f)
+        else if (health <= 0.0f)
         {
             anim.SetBool("attack", false);
             transform.GetChild(0).gameObject.SetActive(false);
@@ -209,6 +209,7 @@ public class KingGod : MonoBehaviour
                 }
 
                 setCameraView.GetComponent<setCameraView>().enemyAlive = false;
+                enabled = false;
                 Destroy(gameObject);
 
             }

@@ -181,6 +181,7 @@ public class LaserEye : MonoBehaviour
             {
                 GameManager.instance.PlayApplauseSound();
             }
+            enabled = false;
             Destroy(gameObject);
         }
     }

@@ -102,7 +102,7 @@ public class LevelMenuCoins : MonoBehaviour
                 // Seconds are shown as hours, minutes and seconds, e.g. 3725 gives 1h 02m 05s.
                 timer = timer + ((int)timeRemaining / 3600).ToString() + "h " +
                                     ((int)timeRemaining % 3600 / 60).ToString("00") + "m " +
-                                    (timeRemaining % 60f).ToString("00") + "s";
+                                    ((int)timeRemaining % 60).ToString("00") + "s";
 
                 timerText.text = timer;
             }

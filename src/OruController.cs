@@ -246,8 +246,8 @@ public class OruController : MonoBehaviour
     grounded2 = Physics2D.Linecast(lineCastPos,lineCastPos-toVector2(transform.right)*0.35f,wallCheckLayerMask)||Physics2D.Linecast(lineCastPos2,lineCastPos2-toVector2(transform.right)*0.35f,wallCheckLayerMask);
 
  
-		// Death runs every physics step while health stays at or below zero; the death flag only
-		// keeps the sound from repeating.
+		// Death runs every physics step while health stays at or below zero; the death flag stops
+		// Update's gameplay and keeps the sound from repeating.
 		if (health<=0)
 		{ 
 			Rb.isKinematic = false; 
@@ -258,8 +258,8 @@ public class OruController : MonoBehaviour
       {
         SoundManager.instance.Mute();
 				AudioSource.PlayClipAtPoint(deathSound, mainCam.transform.position,1f);
-				death=true;
       }
+			death=true;
 			 
 				
 

@@ -73,8 +73,8 @@ public class OwlEnemy : MonoBehaviour {
         enemyHealthBar.value = health;
         if (health <= 0)
         {
-            // Death effects, key drop and score run in this one step, then the object is destroyed
-            // so it cannot repeat.
+            // Death effects, key drop and score run in this one step; Destroy waits for the end of
+            // the frame, so the script is disabled to keep a later step from repeating them.
             Instantiate(deathParticle, transform.position, transform.rotation);
             Instantiate(key, transform.position, Quaternion.identity);
             GameObject damageTaken = Instantiate(points, transform.position, Quaternion.identity) as GameObject;
@@ -88,6 +88,7 @@ public class OwlEnemy : MonoBehaviour {
                 AudioSource.PlayClipAtPoint(deathVoice, GameManager.instance.mainCamPosition, 1f);
                 GameManager.instance.PlayApplauseSound();
             }
+            enabled = false;
             Destroy(gameObject);
         }
         else

@@ -179,8 +179,8 @@ public class airMonster : MonoBehaviour {
 					}
 				}
 			}else{
-                // Death work runs once because the object is destroyed at the end of this same
-                // step.
+                // Death work runs once: Destroy waits for the end of the frame, so the script is
+                // disabled to keep a later step of the same frame from repeating it.
                 if (multiKey) {
                     door.GetComponent<multiKeyDoor>().keysCount++;
                 }else if (door) {
@@ -212,6 +212,7 @@ public class airMonster : MonoBehaviour {
                 if (Random.Range(0, 3) != 0 && shooter) {
                     GameManager.instance.PlayApplauseSound();
                 }
+                enabled = false;
                 Destroy(gameObject);
             }
         }

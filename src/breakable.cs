@@ -31,13 +31,13 @@ public class breakable : MonoBehaviour {
 			else if(other.gameObject.GetComponent<PowerController>().shooterValue == 0) {
 				health -= 6f;
 			}
-			else if(other.gameObject.layer == 17) {
-				health = -1f;
-			}else if(other.gameObject.layer == 18) {
-				health -= 10f;
-			}
-
-
 		}
+		else if(other.gameObject.layer == 17) {
+			health = -1f;
+		}else if(other.gameObject.layer == 18) {
+			health -= 10f;
+		}
+
+
 	}
 }

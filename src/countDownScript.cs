@@ -17,7 +17,7 @@ public class countDownScript : MonoBehaviour {
 	Vector2 CounterSize;
 	float x, y;
 	// Use this for initialization
-	void Start () {
+	void Awake () {
 		count = GetComponent<Text>();
 		count.text = number + string.Empty;
 		state = false;
@@ -60,7 +60,7 @@ public class countDownScript : MonoBehaviour {
 
 	void ResetCountdown()
 	{
-		// Can be called from OnEnable before Start has set count.
+		// Awake sets count and CounterSize before the first OnEnable calls this.
 		if(count)
 		{
 			count.text = number + string.Empty;

@@ -33,7 +33,7 @@ public class movingBladesWall : MonoBehaviour {
             transform.position = new Vector2(x, transform.position.y);
             if (transform.position.x > startPos + 105)
                 ResetPos();
-            if (player.GetComponent<OruController>().health <= 0)
+            if (player.GetComponent<OruController>().health <= 0 && !IsInvoking("ResetPos"))
                 Invoke("ResetPos", 4);
         }
 	}

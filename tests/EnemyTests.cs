@@ -43,6 +43,7 @@ public class EnemyTests
         Oru.health = 30;
         var bat = GameScenes.Bat(-4, 0.7f);
         Random.InitState(1);
+        Host.fixedStepsPerFrame = 3;
         GameScenes.Pelt(bat.gameObject, Oru.power5);
         Died(bat, 80, "BatDeath");
         Assert.Equal(1, Count("Food2"));
@@ -59,6 +60,7 @@ public class EnemyTests
         GameScenes.Pelt(m.gameObject, Oru.power1);
         GameScenes.Pelt(m.gameObject, Oru.power2);
         Assert.Equal(60, m.health);
+        Host.fixedStepsPerFrame = 3;
         GameScenes.Pelt(m.gameObject, Oru.power3, 2);
         Died(m, 120, "AirDeath");
         Assert.True(DoorOpen);
@@ -74,6 +76,7 @@ public class EnemyTests
         Assert.Equal(8, Count("OwlBullet"));
         GameScenes.Pelt(owl.gameObject, Oru.power3);
         Assert.Equal(94, owl.enemyHealthBar.value);
+        Host.fixedStepsPerFrame = 3;
         GameScenes.Pelt(owl.gameObject, Oru.power3, 16);
         Died(owl, 200, "OwlDeath");
         Assert.Equal(1, Count("OwlKey"));
@@ -91,6 +94,7 @@ public class EnemyTests
         GameScenes.Pelt(d.gameObject, Oru.power2, 12);
         Host.Run(0.7f);
         Assert.True(d && d.shield.activeSelf);
+        Host.fixedStepsPerFrame = 3;
         GameScenes.Pelt(d.gameObject, Oru.power1);
         Died(d, 150, "DiamondDeath");
         Assert.True(DoorOpen);
@@ -107,6 +111,7 @@ public class EnemyTests
         GameScenes.Pelt(e.gameObject, Oru.power3);
         GameScenes.Pelt(e.gameObject, Oru.power5);
         Assert.Equal(67.5f, e.health);
+        Host.fixedStepsPerFrame = 3;
         GameScenes.Pelt(e.gameObject, Oru.power4);
         Died(e, 150, "EyeDeath");
         Assert.True(DoorOpen);
@@ -139,7 +144,9 @@ public class EnemyTests
         GameScenes.Pelt(k.gameObject, Oru.power3, 26);
         Host.Run(1);
         Assert.True(k && Count("Blast") > 0);
-        Host.Run(2);
+        Host.Run(1.96f);
+        Host.fixedStepsPerFrame = 3;
+        Host.Step(1);
         Died(k, 500, "KingDeath");
         Assert.True(DoorOpen && k.CelebrationParticles.activeSelf);
         Assert.Equal("Congratulations! World is saved.", GameScenes.MainCamera.GetComponent<PauseScript>().notifyText.text);
@@ -155,6 +162,7 @@ public class EnemyTests
         Assert.Equal(1, GameManager.instance.TotalEnemies[0]);
         GameScenes.Pelt(b.gameObject, Oru.power1, 2);
         Assert.Equal(94, b.enemyHealthBar.value);
+        Host.fixedStepsPerFrame = 3;
         GameScenes.Pelt(b.gameObject, Oru.power3, 16);
         Died(b, 200, "BossDeath");
         Assert.Equal(1, Count("BossKey"));

@@ -155,6 +155,13 @@ public class HazardTests
         Host.Run(0.2f);
         Assert.False(wall.start);
         Assert.Equal(-3, wall.transform.position.x);
+        GameScenes.MainCamera.GetComponent<CameraFollow>().reviveButton.onClick.Invoke();
+        Place(0, 1);
+        Host.Press(KeyCode.LeftArrow);
+        Until(() => wall.start);
+        Host.Release(KeyCode.LeftArrow);
+        Host.Step(10);
+        Assert.True(wall.start && wall.transform.position.x > -3);
     }
 
     [Fact]

@@ -50,6 +50,9 @@ public class LevelObjectTests
         Assert.Equal(new Vector3(-3, 1.3f, 0), stones.transform.position);
         Host.Run(2);
         Assert.False(stones);
+        var arrowWall = GameScenes.Breakable(-6);
+        GameScenes.Pelt(arrowWall, GameScenes.Shot("Arrow", 1, GameScenes.ArrowLayer), 3);
+        Assert.False(arrowWall.activeSelf);
     }
 
     [Fact]

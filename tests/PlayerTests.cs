@@ -169,6 +169,7 @@ public class PlayerJobTests
         Assert.True(cam.deathScreen.activeSelf);
         Host.Run(1);
         Assert.Equal("9", cam.deathScreen.GetComponentInChildren<Text>().text);
+        Assert.Equal(new Vector2(100, 100), cam.deathScreen.GetComponentInChildren<RectTransform>().sizeDelta);
         Host.Run(15);
         Assert.Equal(2, Host.log.Count(l => l == "Scene 2 loaded"));
         Assert.Equal(100f, Oru.health);

@@ -59,7 +59,7 @@ public class StartTests
         Assert.Equal(0.5f, curtain.color.a, 2);
         Host.Step(60);
         Assert.True(curtain.color.a <= 0);
-        Host.Step(200);
+        Host.Step(140);
         Assert.Equal(0, Scene);
         Assert.InRange(curtain.color.a, 0.5f, 1f);
         Host.Step(20);
@@ -186,13 +186,14 @@ public class StartTests
         Assert.Equal("0", text.text);
         Assert.True(button.IsInteractable());
         Click("FreeCoinsButton");
+        System.Threading.Thread.Sleep(5);
         Host.Step(1);
         Assert.Equal("100", text.text);
         Assert.True(Part("RewardPrompt/RewardPanel").activeInHierarchy);
         Assert.True(SoundManager.instance.IsMusicPaused());
         Assert.False(button.IsInteractable());
         Assert.False(Part("FreeCoinsButton/AdIcon").activeSelf);
-        Assert.Equal("0h 00m 03s", Part("FreeCoinsButton/Timer").GetComponent<Text>().text);
+        Assert.Equal("0h 00m 02s", Part("FreeCoinsButton/Timer").GetComponent<Text>().text);
         Click("RewardPrompt/RewardPanel/RewardOk");
         Host.Step(14);
         Assert.True(coins.RewardPrompt.activeSelf);

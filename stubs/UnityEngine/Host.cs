@@ -30,6 +30,8 @@ namespace UnityEngine
         public static bool quitRequested;
         /// <summary>The result the next ad shows with; Finished unless the host chooses another.</summary>
         public static ShowResult nextAdResult = ShowResult.Finished;
+        /// <summary>Fixed steps in each frame; more than 1 plays a frame rate below the physics rate.</summary>
+        public static int fixedStepsPerFrame = 1;
         /// <summary>Every line Debug.Log wrote, in order.</summary>
         public static readonly List<string> log = new List<string>();
 
@@ -48,7 +50,7 @@ namespace UnityEngine
             foreach (var g in all.ToArray()) g.destroyed = true;
             foreach (var g in all) foreach (var c in g.components) c.destroyed = true;
             all.Clear(); asleep.Clear(); invokes.Clear(); routines.Clear(); doomed.Clear(); log.Clear();
-            sceneToLoad = null; buildScene = null; quitRequested = false; nextAdResult = ShowResult.Finished;
+            sceneToLoad = null; buildScene = null; quitRequested = false; nextAdResult = ShowResult.Finished; fixedStepsPerFrame = 1;
             SceneManager.Reset();
             Physics2D.Reset();
             Input.Reset();
@@ -68,17 +70,19 @@ namespace UnityEngine
             WakeAndStart();
             Time.deltaTime = Time.fixedDeltaTime * Time.timeScale;
             if (Time.timeScale > 0)
-            {
-                Each("FixedUpdate");
-                Physics2D.Simulate(Time.fixedDeltaTime * Time.timeScale);
-            }
+                for (int s = 0; s < fixedStepsPerFrame; s++)
+                {
+                    Each("FixedUpdate");
+                    Physics2D.Simulate(Time.fixedDeltaTime * Time.timeScale);
+                }
+            Time.deltaTime *= fixedStepsPerFrame;
             Each("Update");
             Each("LateUpdate");
             RunInvokes();
             RunRoutines();
             RunDestroys();
             LoadPendingScene();
-            Time.time += Time.fixedDeltaTime * Time.timeScale;
+            Time.time += Time.fixedDeltaTime * Time.timeScale * fixedStepsPerFrame;
             Time.frameCount++;
             Input.EndFrame();
         }
@@ -190,6 +194,8 @@ namespace UnityEngine
 
         internal static void AddInvoke(MonoBehaviour target, string method, float time)
             => invokes.Add(new Pending { target = target, method = method, due = Time.time + time });
+        internal static bool IsInvoking(MonoBehaviour target, string method)
+            => invokes.Any(p => p.target == (Object)target && p.method == method);
         internal static void CancelInvokes(MonoBehaviour target, string method)
             => invokes.RemoveAll(p => p.target == (Object)target && (method == null || p.method == method));
 

@@ -206,6 +206,7 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) => Host.AddInvoke(this, methodName, time);
         public void CancelInvoke(string methodName) => Host.CancelInvokes(this, methodName);
+        public bool IsInvoking(string methodName) => Host.IsInvoking(this, methodName);
         public Coroutine StartCoroutine(IEnumerator routine) => Host.StartRoutine(this, routine);
         public void StopAllCoroutines() { foreach (var r in routines) r.done = true; routines.Clear(); }
     }
