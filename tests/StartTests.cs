@@ -186,13 +186,14 @@ public class StartTests
         Assert.Equal("0", text.text);
         Assert.True(button.IsInteractable());
         Click("FreeCoinsButton");
-        System.Threading.Thread.Sleep(5);
         Host.Step(1);
         Assert.Equal("100", text.text);
         Assert.True(Part("RewardPrompt/RewardPanel").activeInHierarchy);
         Assert.True(SoundManager.instance.IsMusicPaused());
         Assert.False(button.IsInteractable());
         Assert.False(Part("FreeCoinsButton/AdIcon").activeSelf);
+        System.Threading.Thread.Sleep(10);
+        Host.Step(1);
         Assert.Equal("0h 00m 02s", Part("FreeCoinsButton/Timer").GetComponent<Text>().text);
         Click("RewardPrompt/RewardPanel/RewardOk");
         Host.Step(14);
