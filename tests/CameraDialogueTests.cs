@@ -14,7 +14,7 @@ public class CameraDialogueTests
     static PauseScript Hints => C.GetComponent<PauseScript>();
 
     [Fact]
-    public void J60_CameraFollowsZoomsHoldsOnDeathAndShakes()
+    public void CameraFollowsZoomsHoldsOnDeathAndShakes()
     {
         Play.Scene();
         var bg = GameScenes.Background().transform;
@@ -34,7 +34,7 @@ public class CameraDialogueTests
         Assert.False(F.deathScreen.activeSelf);
         Assert.Equal(P.position.x, C.position.x, 3);
         Assert.Equal(5f, Size, 1);
-        // J64: after a revive the background starts over from the player.
+        // After a revive the background starts over from the player.
         Assert.Equal(P.position.x, bg.position.x, 1);
         var rest = C.position;
         F.shake = true;
@@ -47,7 +47,7 @@ public class CameraDialogueTests
     }
 
     [Fact]
-    public void J61_BossCameraHoldsItsViewUntilTheBossDies()
+    public void BossCameraHoldsItsViewUntilTheBossDies()
     {
         Play.Scene();
         var zone = GameScenes.BossCamera(-8, 0, new Vector3(-8, 1, -10));
@@ -68,7 +68,7 @@ public class CameraDialogueTests
     }
 
     [Fact]
-    public void J62_CameraViewFreezesTheBackgroundWhileThePlayerIsNear()
+    public void CameraViewFreezesTheBackgroundWhileThePlayerIsNear()
     {
         Play.Scene();
         var zone = GameScenes.CameraView(-8, 0, new Vector3(-8, 1, -10));
@@ -93,7 +93,7 @@ public class CameraDialogueTests
     }
 
     [Fact]
-    public void J63_BossFollowerSticksToItsBodyAndGoesWithIt()
+    public void BossFollowerSticksToItsBodyAndGoesWithIt()
     {
         Play.Scene();
         var chick = GameObject.Find("Chick");
@@ -108,7 +108,7 @@ public class CameraDialogueTests
     }
 
     [Fact]
-    public void J64_BackgroundTrailsThePlayer()
+    public void BackgroundTrailsThePlayer()
     {
         Play.Scene();
         var bg = GameScenes.Background().transform;
@@ -120,7 +120,7 @@ public class CameraDialogueTests
     }
 
     [Fact]
-    public void J65_SkyScrollsWithTimeOnItsSortingLayer()
+    public void SkyScrollsWithTimeOnItsSortingLayer()
     {
         Play.Scene();
         var sky = GameScenes.Sky("Far");
@@ -132,7 +132,7 @@ public class CameraDialogueTests
     }
 
     [Fact]
-    public void J66_NoticesAndCommandsShowForAWhile()
+    public void NoticesAndCommandsShowForAWhile()
     {
         Play.Scene();
         GameScenes.Hint(1, 0, "Go!");
@@ -153,7 +153,7 @@ public class CameraDialogueTests
     }
 
     [Fact]
-    public void J67_HintBlinksLeftAndRightUntilRightIsClicked()
+    public void HintBlinksLeftAndRightUntilRightIsClicked()
     {
         Play.Scene();
         var hint = GameScenes.Hint(-1, 1, "Run!");
@@ -170,7 +170,7 @@ public class CameraDialogueTests
     }
 
     [Fact]
-    public void J67_RightAndJumpHintStopsOnlyOnJump()
+    public void RightAndJumpHintStopsOnlyOnJump()
     {
         Play.Scene();
         var hint = GameScenes.Hint(-1, 4, "");
@@ -198,7 +198,7 @@ public class CameraDialogueTests
     }
 
     [Fact]
-    public void J68_OldManTalksWithNimiThenScene12LoadsScene2WithNoAd()
+    public void OldManTalksWithNimiThenScene12LoadsScene2WithNoAd()
     {
         Play.Scene(12);
         var dm = Talk("Hello", "0Hi", "Take it", "Go");
@@ -228,7 +228,7 @@ public class CameraDialogueTests
     }
 
     [Fact]
-    public void J68_OldManTalksOnceAndOtherScenesGoOn()
+    public void OldManTalksOnceAndOtherScenesGoOn()
     {
         Play.Scene();
         var dm = Talk("Hello");

@@ -8,7 +8,7 @@ public class Enemy2Tests
     static int Count(string name) => Object.FindObjectsOfType<Transform>().Count(t => t.gameObject.name == name);
 
     [Fact]
-    public void J32_FireBugExplodesOnShotAndOnPlayerAfterTurningAtWall()
+    public void FireBugExplodesOnShotAndOnPlayerAfterTurningAtWall()
     {
         Play.Scene();
         var shot = GameScenes.FireBug(-2, -0.2f);
@@ -27,7 +27,7 @@ public class Enemy2Tests
     }
 
     [Fact]
-    public void J32_RunPowerSparesThePlayerButTheBugStillExplodes()
+    public void RunPowerSparesThePlayerButTheBugStillExplodes()
     {
         Play.Scene();
         GameScenes.PowerUp(4, 0, 0.5f);
@@ -39,7 +39,7 @@ public class Enemy2Tests
     }
 
     [Fact]
-    public void J33_EggMonsterChasesDropsEggsThatHatchAndSuperAttacks()
+    public void EggMonsterChasesDropsEggsThatHatchAndSuperAttacks()
     {
         Play.Scene();
         Random.InitState(3);
@@ -54,7 +54,7 @@ public class Enemy2Tests
     }
 
     [Fact]
-    public void J34_MagnetoSendsItsChildAtThePlayerEverySixSeconds()
+    public void MagnetoSendsItsChildAtThePlayerEverySixSeconds()
     {
         Play.Scene();
         var m = GameScenes.Magneto(-4, 3);
@@ -68,7 +68,7 @@ public class Enemy2Tests
     }
 
     [Fact]
-    public void J35_IceThrowerThrowsAtThePlayerOnlyInRange()
+    public void IceThrowerThrowsAtThePlayerOnlyInRange()
     {
         Play.Scene();
         GameScenes.IceThrower(-7.5f, 0);
@@ -80,7 +80,7 @@ public class Enemy2Tests
     }
 
     [Fact]
-    public void J36_CrazyBallDashesAtThePlayerStopsOnGroundAndDashesAgain()
+    public void CrazyBallDashesAtThePlayerStopsOnGroundAndDashesAgain()
     {
         Play.Scene();
         var ball = GameScenes.CrazyBall(-5, 3).transform;
@@ -94,7 +94,7 @@ public class Enemy2Tests
     }
 
     [Fact]
-    public void J37_SnakeChargesWhenThePlayerComesAndIsGoneFourSecondsLater()
+    public void SnakeChargesWhenThePlayerComesAndIsGoneFourSecondsLater()
     {
         Play.Scene();
         var snake = GameScenes.Snake(-6, -0.3f);
@@ -108,7 +108,7 @@ public class Enemy2Tests
     }
 
     [Fact]
-    public void J38_BugCreatorMakesFireBugsWhileThePlayerIsNear()
+    public void BugCreatorMakesFireBugsWhileThePlayerIsNear()
     {
         Play.Scene();
         GameScenes.BugCreator(-7.5f, 0);
@@ -121,7 +121,7 @@ public class Enemy2Tests
     }
 
     [Fact]
-    public void J39_BitingPlantFlashesWhenShot()
+    public void BitingPlantFlashesWhenShot()
     {
         Play.Scene();
         var plant = GameScenes.BitingPlant(-2, 0.1f);
@@ -133,7 +133,7 @@ public class Enemy2Tests
     }
 
     [Fact]
-    public void J40_SkullHurtsWhenBlockingElseKillsAndHidesForEightSeconds()
+    public void SkullHurtsWhenBlockingElseKillsAndHidesForEightSeconds()
     {
         Play.Scene();
         GameScenes.Skull(2, 0, true);

@@ -19,7 +19,7 @@ public class EnemyTests
     }
 
     [Fact]
-    public void J23_BatFollowsDodgesTheShotAndDiesForACoin()
+    public void BatFollowsDodgesTheShotAndDiesForACoin()
     {
         Play.Scene();
         var bat = GameScenes.Bat(-4, 0.7f);
@@ -37,7 +37,7 @@ public class EnemyTests
     }
 
     [Fact]
-    public void J23_ALaserKillsABatOutrightAndAWeakPlayerGetsFood()
+    public void ALaserKillsABatOutrightAndAWeakPlayerGetsFood()
     {
         Play.Scene();
         Oru.health = 30;
@@ -51,7 +51,7 @@ public class EnemyTests
     }
 
     [Fact]
-    public void J24_AirMonsterShootsThePlayerAndTakesShooterDamage()
+    public void AirMonsterShootsThePlayerAndTakesShooterDamage()
     {
         Play.Scene();
         var m = GameScenes.AirMonster(-3, 1.5f);
@@ -67,7 +67,7 @@ public class EnemyTests
     }
 
     [Fact]
-    public void J25_OwlFiresARingFillsItsBarAndDropsTheKey()
+    public void OwlFiresARingFillsItsBarAndDropsTheKey()
     {
         Play.Scene();
         var owl = GameScenes.Owl(-4, 1.5f);
@@ -84,7 +84,7 @@ public class EnemyTests
     }
 
     [Fact]
-    public void J26_DiamondShocksRaisesItsShieldAndDies()
+    public void DiamondShocksRaisesItsShieldAndDies()
     {
         Play.Scene();
         var d = GameScenes.Diamond(-2.77f, 0.4f);
@@ -101,7 +101,7 @@ public class EnemyTests
     }
 
     [Fact]
-    public void J27_LaserEyeShootsThePlayerAndDies()
+    public void LaserEyeShootsThePlayerAndDies()
     {
         Play.Scene();
         var e = GameScenes.Eye(-5, 0.3f);
@@ -118,7 +118,7 @@ public class EnemyTests
     }
 
     [Fact]
-    public void J28_KingGodLasersThePlayerAndRetreatsAt70()
+    public void KingGodLasersThePlayerAndRetreatsAt70()
     {
         Play.Scene();
         var k = GameScenes.KingGodArena();
@@ -137,7 +137,7 @@ public class EnemyTests
     }
 
     [Fact]
-    public void J28_FinalKingGodBlowsUpThenPaysOutAndCelebrates()
+    public void FinalKingGodBlowsUpThenPaysOutAndCelebrates()
     {
         Play.Scene();
         var k = GameScenes.KingGodArena(false);
@@ -153,7 +153,7 @@ public class EnemyTests
     }
 
     [Fact]
-    public void J29_Boss1SpawnsABugNearThePlayerAndDropsTheKey()
+    public void Boss1SpawnsABugNearThePlayerAndDropsTheKey()
     {
         Play.Scene();
         var b = GameScenes.Boss(0, 2);
@@ -169,7 +169,7 @@ public class EnemyTests
     }
 
     [Fact]
-    public void J30_ChickTurnsAtTheLedgeAndHurtsThePlayer()
+    public void ChickTurnsAtTheLedgeAndHurtsThePlayer()
     {
         Play.Scene();
         var c = GameObject.Find("Chick");
@@ -184,7 +184,7 @@ public class EnemyTests
     }
 
     [Fact]
-    public void J31_SlidingMonsterClimbsTheWallVomitsAndChargesThePlayer()
+    public void SlidingMonsterClimbsTheWallVomitsAndChargesThePlayer()
     {
         Play.Scene();
         var m = GameScenes.Sliding(-7, 0);

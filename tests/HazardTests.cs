@@ -16,7 +16,7 @@ public class HazardTests
     static void Place(float x, float y) => GameScenes.Player.transform.position = new Vector3(x, y, 0);
 
     [Fact]
-    public void J41_BladeKnocksBackCutsAndFlashes()
+    public void BladeKnocksBackCutsAndFlashes()
     {
         Play.Scene();
         var blade = GameScenes.Blade(-2, 0).GetComponent<Blade>();
@@ -36,7 +36,7 @@ public class HazardTests
     }
 
     [Fact]
-    public void J41_BladeSparesADeadPlayer()
+    public void BladeSparesADeadPlayer()
     {
         Play.Scene();
         GameScenes.Blade(13.5f, -10);
@@ -47,7 +47,7 @@ public class HazardTests
     }
 
     [Fact]
-    public void J42_FallingStoneBurstsOnGroundOrOnPlayer()
+    public void FallingStoneBurstsOnGroundOrOnPlayer()
     {
         Play.Scene();
         var first = GameScenes.FallingStone(-3, 3);
@@ -73,7 +73,7 @@ public class HazardTests
     }
 
     [Fact]
-    public void J43_FallingGroundBlockFallsAndComesBack()
+    public void FallingGroundBlockFallsAndComesBack()
     {
         Play.Scene();
         var block = GameScenes.FallingBlock(-4, 1.5f, 2);
@@ -91,7 +91,7 @@ public class HazardTests
     }
 
     [Fact]
-    public void J44_DeathFallKillsThePlayer()
+    public void DeathFallKillsThePlayer()
     {
         Play.Scene();
         Place(11, 0.1f);
@@ -105,7 +105,7 @@ public class HazardTests
     }
 
     [Fact]
-    public void J45_SkyFallKillsPlayerAndEnemiesButSparesFallingBlocks()
+    public void SkyFallKillsPlayerAndEnemiesButSparesFallingBlocks()
     {
         Play.Scene();
         var block = GameScenes.FallingBlock(13.5f, -0.75f, 2.9f);
@@ -122,7 +122,7 @@ public class HazardTests
     }
 
     [Fact]
-    public void J46_SmilaLaserCutsOnEachEntry()
+    public void SmilaLaserCutsOnEachEntry()
     {
         Play.Scene();
         GameScenes.SmilaLaser(-2, 1);
@@ -134,7 +134,7 @@ public class HazardTests
     }
 
     [Fact]
-    public void J47_BladesWallChasesFasterWhenFarAndResetsAfterDeath()
+    public void BladesWallChasesFasterWhenFarAndResetsAfterDeath()
     {
         Play.Scene();
         var wall = GameScenes.BladesWall(-3).GetComponent<movingBladesWall>();
@@ -165,7 +165,7 @@ public class HazardTests
     }
 
     [Fact]
-    public void J48_CheckCollisionFlashesOnlyOnLayer10()
+    public void CheckCollisionFlashesOnlyOnLayer10()
     {
         Play.Scene();
         GameScenes.HeadCheck();
@@ -180,7 +180,7 @@ public class HazardTests
     }
 
     [Fact]
-    public void J49_DoorKeyOpensTheDoorLater()
+    public void DoorKeyOpensTheDoorLater()
     {
         Play.Scene();
         var key = Find("Key");
@@ -201,7 +201,7 @@ public class HazardTests
     }
 
     [Fact]
-    public void J50_MultiKeyDoorOpensWithTheLastKey()
+    public void MultiKeyDoorOpensWithTheLastKey()
     {
         Play.Scene();
         var door = GameScenes.MultiKeyDoor(-7, -2, -3.5f, -5);

@@ -6,7 +6,7 @@ public class LevelObjectTests
     static Transform P => GameScenes.Player.transform;
 
     [Fact]
-    public void J51_DoorButtonOpensTheDoorAndClosesItLater()
+    public void DoorButtonOpensTheDoorAndClosesItLater()
     {
         Play.Scene();
         var door = GameScenes.DoorButton(-3, -6).door;
@@ -20,7 +20,7 @@ public class LevelObjectTests
     }
 
     [Fact]
-    public void J52_SecretAreaNotifiesOnce()
+    public void SecretAreaNotifiesOnce()
     {
         Play.Scene();
         GameScenes.SecretArea(-3, 0.5f);
@@ -35,7 +35,7 @@ public class LevelObjectTests
     }
 
     [Fact]
-    public void J53_BreakableWallBreaksOnTheHitAfterItsHealthIsGone()
+    public void BreakableWallBreaksOnTheHitAfterItsHealthIsGone()
     {
         Play.Scene();
         var wall = GameScenes.Breakable(-3);
@@ -56,7 +56,7 @@ public class LevelObjectTests
     }
 
     [Fact]
-    public void J54_BubbleTrapsThePlayerAndAShotFreesHim()
+    public void BubbleTrapsThePlayerAndAShotFreesHim()
     {
         Play.Scene();
         var player = GameScenes.Player;
@@ -81,7 +81,7 @@ public class LevelObjectTests
     }
 
     [Fact]
-    public void J54_ShotBurstsAFreeBubble()
+    public void ShotBurstsAFreeBubble()
     {
         Play.Scene();
         GameScenes.BubbleCreator(-3, -1.5f);
@@ -98,7 +98,7 @@ public class LevelObjectTests
     }
 
     [Fact]
-    public void J55_ShotMagicPlatformTurnsSolid()
+    public void ShotMagicPlatformTurnsSolid()
     {
         Play.Scene();
         var creator = GameScenes.MagicPlatformCreator(-3, -1.5f);
@@ -112,7 +112,7 @@ public class LevelObjectTests
     }
 
     [Fact]
-    public void J56_MovingPlatformCarriesItsRider()
+    public void MovingPlatformCarriesItsRider()
     {
         Play.Scene();
         var mp = GameScenes.MovingPlatform(-5, 1.5f);
@@ -130,7 +130,7 @@ public class LevelObjectTests
     }
 
     [Fact]
-    public void J57_AppearPlatformFadesInWhileThePlayerIsUnder()
+    public void AppearPlatformFadesInWhileThePlayerIsUnder()
     {
         Play.Scene();
         var sprite = GameScenes.AppearPlatform(-4, 1.5f).GetComponent<SpriteRenderer>();
@@ -144,7 +144,7 @@ public class LevelObjectTests
     }
 
     [Fact]
-    public void J58_ObjectProducerShowsItsObjectsOnEntry()
+    public void ObjectProducerShowsItsObjectsOnEntry()
     {
         Play.Scene();
         GameObject a = GameScenes.Chick(-7, 0), b = GameScenes.Chick(-8, 0);
@@ -156,7 +156,7 @@ public class LevelObjectTests
     }
 
     [Fact]
-    public void J59_NimiThoughtShowsThoughtFourThenFive()
+    public void NimiThoughtShowsThoughtFourThenFive()
     {
         Play.Scene();
         var nt = GameScenes.NimiThought(-3, 4);

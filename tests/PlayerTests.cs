@@ -6,7 +6,7 @@ using Xunit;
 public class PlayerTests
 {
     [Fact]
-    public void J12_RunIsCappedOnGroundAndStopsOnRelease()
+    public void RunIsCappedOnGroundAndStopsOnRelease()
     {
         Play.Scene();
         var rb = GameScenes.Player.GetComponent<Rigidbody2D>();
@@ -49,7 +49,7 @@ public class PlayerJobTests
     }
 
     [Fact]
-    public void J13_HeldJumpRisesHigherWallSlideIsCappedWallJumpPushesAway()
+    public void HeldJumpRisesHigherWallSlideIsCappedWallJumpPushesAway()
     {
         Play.Scene();
         float tap = Jump(2), held = Jump(30);
@@ -66,7 +66,7 @@ public class PlayerJobTests
     }
 
     [Fact]
-    public void J14_EachPowerShootsFromTheHandToTheFacedSideAndPaysItsCost()
+    public void EachPowerShootsFromTheHandToTheFacedSideAndPaysItsCost()
     {
         Play.Scene();
         Play.Hold(KeyCode.RightArrow, 3);
@@ -86,7 +86,7 @@ public class PlayerJobTests
     }
 
     [Fact]
-    public void J14_NoShotAtAWallOrWithRunPower()
+    public void NoShotAtAWallOrWithRunPower()
     {
         Play.Scene();
         Play.Hold(KeyCode.LeftArrow, 120);
@@ -99,7 +99,7 @@ public class PlayerJobTests
     }
 
     [Fact]
-    public void J15_PowerUpSetsPowerFillsBarAndUnlocksItOnce()
+    public void PowerUpSetsPowerFillsBarAndUnlocksItOnce()
     {
         Play.Scene();
         Play.Hold(KeyCode.RightArrow, 35);
@@ -116,7 +116,7 @@ public class PlayerJobTests
     }
 
     [Fact]
-    public void J15_RunPowerBlocksContactDamageAndPausesMusicUntilTheBarRunsOut()
+    public void RunPowerBlocksContactDamageAndPausesMusicUntilTheBarRunsOut()
     {
         Play.Scene();
         PickUp(4);
@@ -133,7 +133,7 @@ public class PlayerJobTests
     }
 
     [Fact]
-    public void J16_FallDeathShowsDeathScreenAndReviveReturnsToCheckpoint()
+    public void FallDeathShowsDeathScreenAndReviveReturnsToCheckpoint()
     {
         Play.Scene();
         var cam = GameScenes.MainCamera.GetComponent<CameraFollow>();
@@ -155,7 +155,7 @@ public class PlayerJobTests
     }
 
     [Fact]
-    public void J16_ContactDamageFlashesDeathOnGroundCountsDownAndReloads()
+    public void ContactDamageFlashesDeathOnGroundCountsDownAndReloads()
     {
         Play.Scene();
         var cam = GameScenes.MainCamera.GetComponent<CameraFollow>();
@@ -177,7 +177,7 @@ public class PlayerJobTests
     }
 
     [Fact]
-    public void J17_CheckpointSetsRevivePositionAndNotifiesOnlyFirstTime()
+    public void CheckpointSetsRevivePositionAndNotifiesOnlyFirstTime()
     {
         Play.Scene();
         Object.DestroyImmediate(GameObject.Find("PowerUp2"));
@@ -193,7 +193,7 @@ public class PlayerJobTests
     }
 
     [Fact]
-    public void J18_KillPointsShowInScoreAndPopUpRisesThenGoes()
+    public void KillPointsShowInScoreAndPopUpRisesThenGoes()
     {
         Play.Scene();
         GameScenes.DiamondTarget(-1.2f, 0.1f);
@@ -212,7 +212,7 @@ public class PlayerJobTests
     }
 
     [Fact]
-    public void J19_BlinkHealthBarFlashesForAFifthOfASecond()
+    public void BlinkHealthBarFlashesForAFifthOfASecond()
     {
         Play.Scene();
         var fill = Oru.HealthFillArea.GetComponent<Image>();
@@ -224,7 +224,7 @@ public class PlayerJobTests
     }
 
     [Fact]
-    public void J20_ShotStopsAtGroundAndIsRemoved()
+    public void ShotStopsAtGroundAndIsRemoved()
     {
         Play.Scene();
         GameScenes.Solid("Block", -2, 0.2f, 0.2f, 1);
@@ -246,7 +246,7 @@ public class PlayerJobTests
     }
 
     [Fact]
-    public void J20_SemisolidStopsOnlyPlayerShotsThrownPowerStopsAllEnemyShotHurtsUnlessRunPower()
+    public void SemisolidStopsOnlyPlayerShotsThrownPowerStopsAllEnemyShotHurtsUnlessRunPower()
     {
         Play.Scene();
         var enemyShot = GameScenes.EnemyShot();
@@ -264,7 +264,7 @@ public class PlayerJobTests
     }
 
     [Fact]
-    public void J21_BouncingBulletIsCappedAndHitsThePlayerOnce()
+    public void BouncingBulletIsCappedAndHitsThePlayerOnce()
     {
         Play.Scene();
         var bullet = Object.Instantiate(GameScenes.BouncingShot(), new Vector3(1.5f, -1), Quaternion.identity).GetComponent<Rigidbody2D>();
@@ -278,7 +278,7 @@ public class PlayerJobTests
     }
 
     [Fact]
-    public void J22_LaserStopsScalingOnGroundCeilingThrownAndSemisolid()
+    public void LaserStopsScalingOnGroundCeilingThrownAndSemisolid()
     {
         Play.Scene();
         PickUp(6);

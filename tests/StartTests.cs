@@ -26,7 +26,7 @@ public class StartTests
     }
 
     [Fact]
-    public void J1_ManagersSurviveScenesAndTheSaveIsLoaded()
+    public void ManagersSurviveScenesAndTheSaveIsLoaded()
     {
         Play.Scene(0);
         var gm = GameManager.instance;
@@ -51,7 +51,7 @@ public class StartTests
     }
 
     [Fact]
-    public void J2_SplashFadesOutAndInThenLoadsTheMenu()
+    public void SplashFadesOutAndInThenLoadsTheMenu()
     {
         Play.Scene(0);
         var curtain = GameObject.Find("Curtain").GetComponent<Image>();
@@ -68,7 +68,7 @@ public class StartTests
     }
 
     [Fact]
-    public void J3_LoadTheSceneSetsMusicAndShowsAnAdUnlessCleared()
+    public void LoadTheSceneSetsMusicAndShowsAnAdUnlessCleared()
     {
         Play.Scene(1);
         GameManager.instance.LoadTheScene(3);
@@ -92,7 +92,7 @@ public class StartTests
     }
 
     [Fact]
-    public void J4_LoadingLabelCyclesItsDots()
+    public void LoadingLabelCyclesItsDots()
     {
         Play.Scene(0);
         var label = GameObject.Find("Loading").GetComponent<Text>();
@@ -103,7 +103,7 @@ public class StartTests
     }
 
     [Fact]
-    public void J5_MainScreenPromptAdButtonIconsAndQuit()
+    public void MainScreenPromptAdButtonIconsAndQuit()
     {
         Play.Scene(1);
         GameObject prompt = Part("MainScreen/QuitPrompt"), settings = Part("MainScreen/Settings");
@@ -131,7 +131,7 @@ public class StartTests
     }
 
     [Fact]
-    public void J6_MainScreenButtonsToggleIconsOpenLinksAndSound()
+    public void MainScreenButtonsToggleIconsOpenLinksAndSound()
     {
         Play.Scene(1);
         var icons = Part("MoreButton/Icons");
@@ -156,7 +156,7 @@ public class StartTests
     }
 
     [Fact]
-    public void J7_LevelMenuLocksUntilThePreviousLevelIsScored()
+    public void LevelMenuLocksUntilThePreviousLevelIsScored()
     {
         Play.Scene(1);
         LevelMenu l0 = Part("Level0").GetComponent<LevelMenu>(), l1 = Part("Level1").GetComponent<LevelMenu>();
@@ -177,7 +177,7 @@ public class StartTests
     }
 
     [Fact]
-    public void J8_FreeCoinsRewardThenTheButtonWaits()
+    public void FreeCoinsRewardThenTheButtonWaits()
     {
         Play.Scene(1);
         var coins = Part("LevelMenuCoins").GetComponent<LevelMenuCoins>();
@@ -215,7 +215,7 @@ public class StartTests
     }
 
     [Fact]
-    public void J9_EverySetterPersistsAndForeignFilesAreRefused()
+    public void EverySetterPersistsAndForeignFilesAreRefused()
     {
         var dir = Directory.CreateTempSubdirectory("save").FullName;
         Application.persistentDataPath = dir;
@@ -243,7 +243,7 @@ public class StartTests
     }
 
     [Fact]
-    public void J10_SoundManagerPicksMusicAndKeepsTheUsersMute()
+    public void SoundManagerPicksMusicAndKeepsTheUsersMute()
     {
         Play.Scene(1);
         var sm = SoundManager.instance;
@@ -278,7 +278,7 @@ public class StartTests
     }
 
     [Fact]
-    public void J11_AdsReviveRewardCoinsAndAreLogged()
+    public void AdsReviveRewardCoinsAndAreLogged()
     {
         Play.Scene(2);
         var cam = GameScenes.MainCamera.GetComponent<CameraFollow>();
