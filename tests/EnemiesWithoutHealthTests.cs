@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class Enemy2Tests
+public class EnemiesWithoutHealthTests
 {
     static OruController Oru => GameScenes.Player.GetComponent<OruController>();
     static int Count(string name) => Object.FindObjectsOfType<Transform>().Count(t => t.gameObject.name == name);
