@@ -40,8 +40,8 @@ public class DiamondEnemy : MonoBehaviour {
 		EnemySprite = GetComponent<SpriteRenderer>();
 		anim = GetComponent<Animator>();
 		shield.gameObject.SetActive(false);
-		x0 = (float)this.transform.localScale.x;
-		y0 = (float)this.transform.localScale.y;
+		x0 = this.transform.localScale.x;
+		y0 = this.transform.localScale.y;
 	}
 	
 	void FixedUpdate () {
@@ -100,7 +100,7 @@ public class DiamondEnemy : MonoBehaviour {
 								shootPos.x -= 2.6f;
 							}
 							shootPos.y -= 0.4f;
-							GameObject cube = (GameObject)Instantiate (power, shootPos, Quaternion.identity);
+							GameObject cube = Instantiate (power, shootPos, Quaternion.identity);
 							shootRot = rot;
 							shootRot.y = rot.y;
 							cube.transform.eulerAngles = shootRot;
@@ -119,7 +119,7 @@ public class DiamondEnemy : MonoBehaviour {
 				anim.SetTrigger ("normal");
 			}
 		} else {
-			GameObject killPointsOnGround = (GameObject)Instantiate (points, this.transform.position, Quaternion.identity);
+			GameObject killPointsOnGround = Instantiate (points, this.transform.position, Quaternion.identity);
 			killPointsOnGround.GetComponent<killPoints> ().points = this.killPoints; 
 			Player.GetComponent<OruController>().killedEnemies ++;
             Player.GetComponent<OruController>().killingPoints += this.killPoints;
@@ -160,7 +160,7 @@ public class DiamondEnemy : MonoBehaviour {
 			Invoke ("ShieldOn", 0.7f);
 			hit = true;		
 			health -= 25;
-			GameObject effect = (GameObject)Instantiate (hitEffect, this.transform.position, Quaternion.identity);
+			GameObject effect = Instantiate (hitEffect, this.transform.position, Quaternion.identity);
 			Destroy (effect, 1);
 		} else if (other.gameObject.layer == 13) {
 			hit = true;
@@ -168,7 +168,7 @@ public class DiamondEnemy : MonoBehaviour {
 			// Only shots with shooterValue 0 deal damage; other layer-13 objects still flash the
 			// enemy and may raise the shield.
 			if (other.gameObject.GetComponent<PowerController> () && other.gameObject.GetComponent<PowerController> ().shooterValue == 0) {
-				GameObject effect = (GameObject)Instantiate (hitEffect, this.transform.position, Quaternion.identity);
+				GameObject effect = Instantiate (hitEffect, this.transform.position, Quaternion.identity);
 				Destroy (effect, 1);
 				if (other.gameObject.GetComponent<PowerController> ().powerSeq == 1) {
 					health -= 6;
@@ -184,12 +184,12 @@ public class DiamondEnemy : MonoBehaviour {
 				}
 			}
 		} else if (other.gameObject.layer == 17) {
-			GameObject effect = (GameObject)Instantiate (hitEffect, this.transform.position, Quaternion.identity);
+			GameObject effect = Instantiate (hitEffect, this.transform.position, Quaternion.identity);
 			Destroy (effect, 1);
 			// Layer 17 kills in one hit without flashing or shielding.
 			health = -1;
 		} else if (other.gameObject.layer == 18) {
-            GameObject effect = (GameObject)Instantiate(hitEffect, this.transform.position, Quaternion.identity);
+            GameObject effect = Instantiate(hitEffect, this.transform.position, Quaternion.identity);
             Destroy(effect, 1);
             Invoke("ShieldOn", 0.7f);
 			hit = true;

@@ -50,7 +50,7 @@ public class EggMonster : MonoBehaviour {
 
 	void emitEgg(){
 		if (attackDelay < 0){
-			GameObject currentEgg = (GameObject)Instantiate(egg, new Vector2(this.transform.position.x, this.transform.position.y), Quaternion.identity);
+			GameObject currentEgg = Instantiate(egg, new Vector2(this.transform.position.x, this.transform.position.y), Quaternion.identity);
 			if (superAttack){
 				attackDelay = 0.4f;
 				Destroy(currentEgg, 1.5f);
@@ -77,7 +77,7 @@ public class EggMonster : MonoBehaviour {
 
         yield return new WaitForSeconds(time); 
 
-        GameObject baby = (GameObject)Instantiate(this.chick, MonsterEgg.transform.position, Quaternion.identity);
+        GameObject baby = Instantiate(this.chick, MonsterEgg.transform.position, Quaternion.identity);
 		
 		Destroy(MonsterEgg);
 		Destroy(baby, 5f);

@@ -46,9 +46,9 @@ public class FallingStone : MonoBehaviour {
 					audioSource.Play(); }
 				mainCam.GetComponent<CameraFollow>().shake = true;
 				Vector3 stonePos = this.transform.position;			
-				GameObject newDust = (GameObject)Instantiate(dust, new Vector2(stonePos.x + 0.5f, stonePos.y - 0.5f), Quaternion.identity);
-				GameObject newDust2 = (GameObject)Instantiate(dust, new Vector2(stonePos.x - 0.5f, stonePos.y - 0.5f), Quaternion.identity);
-				GameObject particle = (GameObject)Instantiate(crumbleParticles, this.transform.position, Quaternion.identity);
+				GameObject newDust = Instantiate(dust, new Vector2(stonePos.x + 0.5f, stonePos.y - 0.5f), Quaternion.identity);
+				GameObject newDust2 = Instantiate(dust, new Vector2(stonePos.x - 0.5f, stonePos.y - 0.5f), Quaternion.identity);
+				GameObject particle = Instantiate(crumbleParticles, this.transform.position, Quaternion.identity);
 				Destroy(particle, 2f);
 				Vector3 rot = newDust2.transform.eulerAngles;
 				// The second dust faces the other way so the two puffs spread apart.
@@ -72,7 +72,7 @@ public class FallingStone : MonoBehaviour {
 				other.gameObject.GetComponent<OruController>().flashActive = true;
 				// A stone hit costs the player 25 health.
 				other.gameObject.GetComponent<OruController>().health -= 25;
-				GameObject particle = (GameObject)Instantiate(crumbleParticles, this.transform.position, Quaternion.identity);
+				GameObject particle = Instantiate(crumbleParticles, this.transform.position, Quaternion.identity);
 				Destroy(particle, 2f);
 				this.transform.position = Vector3.zero;
 				Destroy(this.gameObject, 3);

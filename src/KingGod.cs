@@ -282,7 +282,7 @@ public class KingGod : MonoBehaviour
 
                             myVector.Normalize();
 
-                            GameObject thrownObject1 = Instantiate(bullet, shootPos, Quaternion.identity) as GameObject;
+                            GameObject thrownObject1 = Instantiate(bullet, shootPos, Quaternion.identity);
                             // shooterValue 1 marks the bullet as enemy fire so the powers checks
                             // in these scripts ignore it.
                             thrownObject1.GetComponent<PowerController>().shooterValue = 1;

@@ -136,7 +136,7 @@ public class LevelMenuCoins : MonoBehaviour
         diff = (ulong)System.DateTime.Now.Ticks - SaveAndLoad.savedGame[0].LastFreeCoinsClick;
         ulong m = diff / System.TimeSpan.TicksPerMillisecond;
         // Negative once the wait has passed, which IsFreeCoinButtonReady treats as ready.
-        float SecondsLeft = (float)(msToWaitForFreeCoinsButtonActive - m) / 1000.0f;
+        float SecondsLeft = (msToWaitForFreeCoinsButtonActive - m) / 1000.0f;
         return SecondsLeft;
     }
 

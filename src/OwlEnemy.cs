@@ -77,7 +77,7 @@ public class OwlEnemy : MonoBehaviour {
             // the frame, so the script is disabled to keep a later step from repeating them.
             Instantiate(deathParticle, transform.position, transform.rotation);
             Instantiate(key, transform.position, Quaternion.identity);
-            GameObject damageTaken = Instantiate(points, transform.position, Quaternion.identity) as GameObject;
+            GameObject damageTaken = Instantiate(points, transform.position, Quaternion.identity);
             damageTaken.GetComponent<killPoints>().points = killPoints;
             FindObjectOfType<setCameraView>().enemyAlive = false;
             Player.GetComponent<OruController>().killedEnemies++;
@@ -137,7 +137,7 @@ public class OwlEnemy : MonoBehaviour {
                                     multiShots--;
                                     Vector2 dir = transform.position - Player.transform.position;
                                     dir.Normalize();
-                                    GameObject enemyBullet = Instantiate(bullet, transform.position, Quaternion.identity) as GameObject;
+                                    GameObject enemyBullet = Instantiate(bullet, transform.position, Quaternion.identity);
                                     enemyBullet.GetComponent<PowerController>().boss = true;
                                     enemyBullet.GetComponent<PowerController>().shooterValue = 1;
                                     // dir points from player to boss, so the negative factor sends
@@ -167,7 +167,7 @@ public class OwlEnemy : MonoBehaviour {
                                     // set covers all eight directions either way.
                                     Vector2 wPoint = p - wayPoints[i];
                                     wPoint.Normalize();
-                                    GameObject enemyBullet = Instantiate(bullet, transform.position, Quaternion.identity) as GameObject;
+                                    GameObject enemyBullet = Instantiate(bullet, transform.position, Quaternion.identity);
                                     enemyBullet.GetComponent<PowerController>().boss = true;
                                     enemyBullet.GetComponent<PowerController>().shooterValue = 1;
                                     enemyBullet.GetComponent<Rigidbody2D>().velocity = wPoint * (2.5f);
@@ -178,7 +178,7 @@ public class OwlEnemy : MonoBehaviour {
                             {
                                 Vector2 dir = transform.position - Player.transform.position;
                                 dir.Normalize();
-                                GameObject enemyBullet = Instantiate(bullet, transform.position, Quaternion.identity) as GameObject;
+                                GameObject enemyBullet = Instantiate(bullet, transform.position, Quaternion.identity);
                                 enemyBullet.GetComponent<PowerController>().boss = true;
                                 enemyBullet.GetComponent<PowerController>().shooterValue = 1;
                                 enemyBullet.GetComponent<Rigidbody2D>().velocity = dir * (-3.5f);
@@ -203,7 +203,7 @@ public class OwlEnemy : MonoBehaviour {
         {
             // Laser hits take 6 health each.
             health -= 6;
-            GameObject hit = Instantiate(hitEffect, transform.position, Quaternion.identity) as GameObject;
+            GameObject hit = Instantiate(hitEffect, transform.position, Quaternion.identity);
             Destroy(hit, 1);
             this.hit = true;
         }
@@ -212,7 +212,7 @@ public class OwlEnemy : MonoBehaviour {
             // shooterValue 0 marks the player's shots; boss bullets carry 1 and are ignored here.
             if (other.gameObject.GetComponent<PowerController>().shooterValue == 0)
             {
-                GameObject hit = Instantiate(hitEffect, transform.position, Quaternion.identity) as GameObject;
+                GameObject hit = Instantiate(hitEffect, transform.position, Quaternion.identity);
                 Destroy(hit, 1);
                 this.hit = true;
                 // Damage grows with powerSeq: 1 takes 3, 2 takes 4.5, 3 takes 6; other values only
@@ -239,14 +239,14 @@ public class OwlEnemy : MonoBehaviour {
             // This sets health to -7.5 instead of subtracting, so a layer 17 hit kills on the next
             // step.
             health = -7.5f;
-            GameObject hit = Instantiate(hitEffect, transform.position, Quaternion.identity) as GameObject;
+            GameObject hit = Instantiate(hitEffect, transform.position, Quaternion.identity);
             Destroy(hit, 1);
         }
         else if (other.gameObject.layer == 18)
         {
             this.hit = true;
             health -= 7.5f;
-            GameObject hit = Instantiate(hitEffect, transform.position, Quaternion.identity) as GameObject;
+            GameObject hit = Instantiate(hitEffect, transform.position, Quaternion.identity);
             Destroy(hit, 1);
         }
     }

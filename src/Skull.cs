@@ -19,7 +19,7 @@ public class Skull : MonoBehaviour {
 				// A blocking skull hurts for 10 and shows the explosion slightly above itself;
 				// otherwise it kills outright.
 				pos.y += 0.4f;
-				GameObject newReaction = (GameObject)Instantiate (explosion,pos,transform.rotation);
+				GameObject newReaction = Instantiate (explosion,pos,transform.rotation);
 				Destroy (newReaction, 1);
 				other.gameObject.GetComponent<OruController> ().flashActive = true;
 				other.gameObject.GetComponent<OruController> ().health -= 10;
@@ -29,7 +29,7 @@ public class Skull : MonoBehaviour {
 			} else {
 				other.gameObject.GetComponent<OruController> ().health = -1;
 				pos.y ++;
-				GameObject newReaction = (GameObject)Instantiate (reaction,pos,Quaternion.identity);
+				GameObject newReaction = Instantiate (reaction,pos,Quaternion.identity);
 				Destroy (newReaction, 1);
 				if (SoundManager.instance.audioSound) {
 					AudioSource.PlayClipAtPoint (evilLaughSound, GameManager.instance.mainCamPosition, 1);

@@ -50,8 +50,8 @@ public class envParallax : MonoBehaviour {
             Diff.y = Player.transform.position.y - Diff.y;
             isPositionReset = false;
         }
-        diff = ((float)playerPos.x - (float)playerStartPos.x) / divX;
-        diffY = ((float)playerPos.y - (float)playerStartPos.y) / divY;
+        diff = (playerPos.x - playerStartPos.x) / divX;
+        diffY = (playerPos.y - playerStartPos.y) / divY;
         targetPos = new Vector2(playerPos.x - Diff.x, playerPos.y - Diff.y);
         targetPos.x -= (diff);
         targetPos.y -= (diffY);

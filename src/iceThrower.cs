@@ -50,7 +50,7 @@ public class iceThrower : MonoBehaviour {
         shootPos = this.transform.position;	
 		// Shoots from 2 units above its centre.
 		shootPos.y += 2;
-        GameObject ball = (GameObject)Instantiate(iceBall, shootPos, Quaternion.identity);
+        GameObject ball = Instantiate(iceBall, shootPos, Quaternion.identity);
 		// Diffs are read after the wait, so the aim uses the last measured position.
 		if (horizontalDiff > 0){
 		 p = 1;
