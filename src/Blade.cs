@@ -32,11 +32,10 @@ public class Blade : MonoBehaviour {
     void OnTriggerEnter2D (Collider2D other){
         if (other.gameObject.tag == "Player" && other.gameObject.GetComponent<OruController>().health > 0) {
             hit = true;
-            // Knockback always goes up and to the left, whatever side the player touches from.
-            int rand = -1;
             GameObject blood = Instantiate(bloodParticles, other.gameObject.transform.position, other.gameObject.transform.rotation);
             Destroy(blood, 1f);
-            other.gameObject.GetComponent<Rigidbody2D>().velocity = new Vector2(12f * rand, 12f);
+            // Knockback always goes up and to the left, whatever side the player touches from.
+            other.gameObject.GetComponent<Rigidbody2D>().velocity = new Vector2(-12f, 12f);
             other.gameObject.GetComponent<OruController>().flashActive = true;
             // Each contact costs 10 health; a player already at zero is ignored so the dead body
             // isn't knocked around.

@@ -77,7 +77,6 @@ public class Boss1 : MonoBehaviour {
 				if(Mathf.Abs(transform.position.x - player.transform.position.x) < 7) {
 
 					if(Mathf.Abs(transform.position.y - player.transform.position.y) < 7) {
-						Vector3 myRot = transform.eulerAngles;
 						if(transform.position.x - player.transform.position.x < 0) {
 							// Facing is set with a fixed scale of 1, which replaces the scale read
 							// in Start.

@@ -26,7 +26,7 @@ public class BugCreator : MonoBehaviour {
 				loc.x += 0.3f;
 				if(delay < 0) {
 
-					GameObject b = Instantiate(bug, loc, Quaternion.identity);
+					Instantiate(bug, loc, Quaternion.identity);
 					delay = time;
 				}
 			}

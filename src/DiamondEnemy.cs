@@ -102,7 +102,6 @@ public class DiamondEnemy : MonoBehaviour {
 							shootPos.y -= 0.4f;
 							GameObject cube = Instantiate (power, shootPos, Quaternion.identity);
 							shootRot = rot;
-							shootRot.y = rot.y;
 							cube.transform.eulerAngles = shootRot;
 							if (SoundManager.instance.audioSound) {
 								AudioSource.PlayClipAtPoint (shockSound, GameManager.instance.mainCamPosition, 1.0f);

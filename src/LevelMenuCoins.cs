@@ -98,9 +98,8 @@ public class LevelMenuCoins : MonoBehaviour
             {
                 timeRemaining = TimeRemainingForButtonActive();
 
-                timer = string.Empty;
                 // Seconds are shown as hours, minutes and seconds, e.g. 3725 gives 1h 02m 05s.
-                timer = timer + ((int)timeRemaining / 3600).ToString() + "h " +
+                timer = ((int)timeRemaining / 3600).ToString() + "h " +
                                     ((int)timeRemaining % 3600 / 60).ToString("00") + "m " +
                                     ((int)timeRemaining % 60).ToString("00") + "s";
 
@@ -136,8 +135,7 @@ public class LevelMenuCoins : MonoBehaviour
         diff = (ulong)System.DateTime.Now.Ticks - SaveAndLoad.savedGame[0].LastFreeCoinsClick;
         ulong m = diff / System.TimeSpan.TicksPerMillisecond;
         // Negative once the wait has passed, which IsFreeCoinButtonReady treats as ready.
-        float SecondsLeft = (msToWaitForFreeCoinsButtonActive - m) / 1000.0f;
-        return SecondsLeft;
+        return (msToWaitForFreeCoinsButtonActive - m) / 1000.0f;
     }
 
     public void showRewardCoinsPrompt()

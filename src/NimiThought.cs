@@ -15,11 +15,10 @@ public class NimiThought : MonoBehaviour {
         if(other.gameObject.tag == "Player" && !done)
         {
             done = true;
-            // i holds the child count and j is the index; all bubbles are hidden before the chosen
-            // one is shown.
-            for (int i = ThoughtCanvas.transform.childCount,  j = 0; j < i; j++)
+            // All bubbles are hidden before the chosen one is shown.
+            for (int i = 0; i < ThoughtCanvas.transform.childCount; i++)
             {
-                ThoughtCanvas.transform.GetChild(j).gameObject.SetActive(false);
+                ThoughtCanvas.transform.GetChild(i).gameObject.SetActive(false);
             }
             ThoughtCanvas.transform.GetChild(thoughtNumber).gameObject.SetActive(true);
             if(thoughtNumber == 2)

@@ -9,7 +9,6 @@ public class ObectProducer : MonoBehaviour
     public GameObject[] objects;
     public int count;
     private bool active;
-    private int i = -1;
 
     // Use this for initialization
     void Start()
@@ -29,7 +28,7 @@ public class ObectProducer : MonoBehaviour
         if (!active)
         {
             active = true;
-            i = 0;
+            int i = 0;
             while (i < count)
             {
                 objects[i].SetActive(true);

@@ -275,7 +275,7 @@ public class OruController : MonoBehaviour
 					}
 				
 			PlayerSprite.color = new Color(255,255,255,1);
-			transform.localScale = new Vector2(x01, y01);;
+			transform.localScale = new Vector2(x01, y01);
 			// Invoke is queued again each step until a revive restores health.
 			Invoke("PlayerDeath",2f);
 
@@ -452,7 +452,7 @@ public class OruController : MonoBehaviour
 
       }
 		 
-    GameManager.instance.ScoreText.text = "" + (killingPoints).ToString("00000");
+    GameManager.instance.ScoreText.text = killingPoints.ToString("00000");
 			// Holding a direction longer than holdTime (0.25 s) raises the ground speed cap from 4
 			// to 5.
 			if(hInput!=0){

@@ -113,9 +113,8 @@ public static class SaveAndLoad
 
 	public static void firstTimePlay ()
 	{
-		GameStats.current = new GameStats ();
-		// The new GameStats is discarded at once; current becomes the loaded record itself, so the
-		// field change below lands on savedGame[0] before Save.
+		// current becomes the loaded record itself, so the field change below lands on
+		// savedGame[0] before Save.
 		GameStats.current = savedGame [0];
 
 		GameStats.current.firstTime = false;
@@ -126,7 +125,6 @@ public static class SaveAndLoad
 
 	public static void SetDoNotShowRate ()
 	{
-		GameStats.current = new GameStats ();
 		GameStats.current = savedGame [0];
 
 		GameStats.current.DoNotShowRateDialog = true;
@@ -137,7 +135,6 @@ public static class SaveAndLoad
 
 	public static void SetDoneRating ()
 	{
-		GameStats.current = new GameStats ();
 		GameStats.current = savedGame [0];
 
 		GameStats.current.DoneRating = true;
@@ -148,7 +145,6 @@ public static class SaveAndLoad
 
 	public static void SetLastTimeFreeCoinsButtonClick (System.UInt64 time)
 	{
-		GameStats.current = new GameStats ();
 		GameStats.current = savedGame [0];
 
 		GameStats.current.LastFreeCoinsClick = time;
@@ -159,7 +155,6 @@ public static class SaveAndLoad
 
 	public static void SetintroducedPowerButtonTrue ()
 	{
-		GameStats.current = new GameStats ();
 		GameStats.current = savedGame [0];
 
 		GameStats.current.introducedPowerButtonBool = true;
@@ -186,7 +181,6 @@ public static class SaveAndLoad
 		
 		// Skips the write when already unlocked, so repeated calls cost no file I/O.
 		if (!IsPowerUnlocked (powerSeq)) {
-			GameStats.current = new GameStats ();
 			GameStats.current = savedGame [0];
 
 			GameStats.current.UnlockedPowers [powerSeq - 2] = true;
@@ -199,7 +193,6 @@ public static class SaveAndLoad
 
 	public static void RemoveAdsFromGame ()
 	{
-		GameStats.current = new GameStats ();
 		GameStats.current = savedGame [0];
 
 		GameStats.current.removeAds = true;

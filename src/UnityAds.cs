@@ -142,7 +142,6 @@ public class UnityAds : MonoBehaviour
 				
 				// Changes savedGame[0] directly, then writes it; Load is not called, so the
 				// in-memory list stays current.
-				SaveAndLoad.GameStats.current = new SaveAndLoad.GameStats();
 				SaveAndLoad.GameStats.current = SaveAndLoad.savedGame[0];
 
 				SaveAndLoad.GameStats.current.CollectedCoins += RewardedCoinsCount;

@@ -45,8 +45,6 @@ public class airMonster : MonoBehaviour {
     private bool wall;
     private bool up;
     private bool down;
-    private float stopXVelocity;
-    private float stopYVelocity;
 
     // Use this for initialization
     void Start () {
@@ -150,15 +148,13 @@ public class airMonster : MonoBehaviour {
                             // player is lower: vertical motion is dropped and horizontal speed
                             // doubled so it slides around the obstacle.
                             if ((up && VDiff > 0) || (down && VDiff < 0)) {
-                                stopXVelocity = Rb.velocity.x * 2f;
-                                Rb.velocity = new Vector2(stopXVelocity, 0);
+                                Rb.velocity = new Vector2(Rb.velocity.x * 2f, 0);
                             }
                             // A wall ahead zeroes horizontal motion and doubles vertical speed;
                             // this runs after the ceiling and floor check, so hitting both leaves
                             // it at rest.
                             if (wall) {
-                                stopYVelocity = Rb.velocity.y * 2f;
-                                Rb.velocity = new Vector2(0, stopYVelocity);
+                                Rb.velocity = new Vector2(0, Rb.velocity.y * 2f);
                             }
 	                    }
 	                }else{

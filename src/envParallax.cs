@@ -15,7 +15,6 @@ public class envParallax : MonoBehaviour {
     Vector3 targetPos;
     float diff;
     float diffY;
-    Vector3 smoothPosition;
     Vector2 Diff = Vector2.zero;
     bool isMetTheBoss;
     bool isPositionReset;
@@ -53,11 +52,10 @@ public class envParallax : MonoBehaviour {
         diff = (playerPos.x - playerStartPos.x) / divX;
         diffY = (playerPos.y - playerStartPos.y) / divY;
         targetPos = new Vector2(playerPos.x - Diff.x, playerPos.y - Diff.y);
-        targetPos.x -= (diff);
-        targetPos.y -= (diffY);
+        targetPos.x -= diff;
+        targetPos.y -= diffY;
         // Lerp by 4 x deltaTime eases about 8% of the remaining gap per 0.02 s step.
-        smoothPosition = Vector3.Lerp(transform.position, targetPos, 4 * Time.deltaTime);
-        this.transform.position = smoothPosition;
+        this.transform.position = Vector3.Lerp(transform.position, targetPos, 4 * Time.deltaTime);
         }
         else {
 			if (!isScreenFixed){

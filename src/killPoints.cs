@@ -28,7 +28,7 @@ public class killPoints : MonoBehaviour {
 		if (delay > 0.6f){
 		Destroy(this.gameObject);
 		} else if (delay <0.35f) {
-		this.transform.position = new Vector3 (startPos.x, startPos.y, startPos.z);
+		this.transform.position = startPos;
 		}
 	}
 }

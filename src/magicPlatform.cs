@@ -46,7 +46,7 @@ public class magicPlatform : MonoBehaviour
 
     private void createPlatform()
     {
-        GameObject plat = Instantiate(platform, transform.position, Quaternion.identity);
+        Instantiate(platform, transform.position, Quaternion.identity);
         // The parent is destroyed too, so the spawner this clone was attached to is removed with
         // it.
         Destroy(transform.parent.gameObject);

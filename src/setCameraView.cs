@@ -24,10 +24,9 @@ public class setCameraView : MonoBehaviour {
 					camera.GetComponent<CameraFollow> ().follow = false;
 					player.GetComponent<OruController> ().finalBoss = true;
 					if (camera.transform.position != pos) {
-						Vector3 newV3 = Vector3.Lerp (camera.transform.position, pos, 1 * Time.deltaTime);
 						// Unlike SetBossCamera, z is lerped too, so pos.z must keep the camera in
 						// front of the scene.
-						camera.transform.position = newV3;
+						camera.transform.position = Vector3.Lerp (camera.transform.position, pos, 1 * Time.deltaTime);
 					}
 					camera.GetComponent<Camera>().orthographicSize = orthographicSize;
 					return;

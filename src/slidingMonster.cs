@@ -166,7 +166,7 @@ public class slidingMonster : MonoBehaviour {
         
         yield return new WaitForSeconds(time);
         GameObject vomit = Instantiate(bullet, shootPos, Quaternion.identity);
-        vomit.GetComponent<Rigidbody2D>().velocity = (new Vector2(vomitSpeed * forceMagnitude * p, 0));   // applies a force to the bullet                     
+        vomit.GetComponent<Rigidbody2D>().velocity = new Vector2(vomitSpeed * forceMagnitude * p, 0);   // applies a force to the bullet                     
         Destroy(vomit, 1.3f);
         isCoroutineExecuting = false;
     }
