@@ -31,7 +31,7 @@ public class BatEnemy : MonoBehaviour {
     public GameObject points;
     public Material hitMaterial, defaultMaterial;
     private Vector3 currRot;
-    private float x01, y01;
+    private float startScaleX, startScaleY;
     private float flashCounter = 0.2f;
     private float verticalDiff;
     private float horizontalDiff;
@@ -56,8 +56,8 @@ public class BatEnemy : MonoBehaviour {
         if (shooter) {
             killPoints = 120;
         }
-        x01 = transform.localScale.x;
-        y01 = transform.localScale.y;
+        startScaleX = transform.localScale.x;
+        startScaleY = transform.localScale.y;
         Rb = GetComponent<Rigidbody2D>();
         currRot = transform.eulerAngles;
     }
@@ -69,12 +69,12 @@ public class BatEnemy : MonoBehaviour {
 					if (flashCounter > 0) {
 						flashCounter -= Time.deltaTime;
                         EnemySprite.material = hitMaterial;
-                        transform.localScale = new Vector2(x01 - amplitude * Mathf.Sin(blinkSpeed * Time.time), y01 + amplitude * Mathf.Sin(blinkSpeed * Time.time));
+                        transform.localScale = new Vector2(startScaleX - amplitude * Mathf.Sin(blinkSpeed * Time.time), startScaleY + amplitude * Mathf.Sin(blinkSpeed * Time.time));
                     }else{
                         hit = false;
                         flashCounter = 0.2f;
                         EnemySprite.material = defaultMaterial;
-                        transform.localScale = new Vector2(x01, y01);
+                        transform.localScale = new Vector2(startScaleX, startScaleY);
                     }
                 }
                 else{
@@ -110,12 +110,12 @@ public class BatEnemy : MonoBehaviour {
                             coolDown -= Time.deltaTime;
                             if (coolDown < 0) {
                                 coolDown = 2f;
-                                GameObject print = Instantiate(power, (Vector2)transform.position, Quaternion.identity);
-                                print.GetComponent<PowerController>().shooterValue = 1;
+                                GameObject shot = Instantiate(power, (Vector2)transform.position, Quaternion.identity);
+                                shot.GetComponent<PowerController>().shooterValue = 1;
                                 // Negative factor because dir points away from the player; shots
                                 // last 2 seconds.
-                                print.GetComponent<Rigidbody2D>().velocity = dir * -3.5f;
-                                Destroy(print, 2f);
+                                shot.GetComponent<Rigidbody2D>().velocity = dir * -3.5f;
+                                Destroy(shot, 2f);
                                 if (SoundManager.instance.audioSound) {
                                     AudioSource.PlayClipAtPoint(shootSound, GameManager.instance.mainCamPosition, 1f);
                                 }
@@ -184,8 +184,8 @@ public class BatEnemy : MonoBehaviour {
         if (other.gameObject.layer == 13) {
         	if (other.gameObject.GetComponent<laser>()) {
         		hit = true;
-	            GameObject print = Instantiate(hitEffect, transform.position, Quaternion.identity);
-	            Destroy(print, 1f);
+	            GameObject effect = Instantiate(hitEffect, transform.position, Quaternion.identity);
+	            Destroy(effect, 1f);
                 // Any laser kills non-shooters outright; shooters lose 52 per laser hit.
                 if (!shooter) {
                     health = -1f;
@@ -193,8 +193,8 @@ public class BatEnemy : MonoBehaviour {
 	            health -= 52f;
         	}else if (other.gameObject.GetComponent<PowerController>().shooterValue == 0) {
 	            hit = true;
-	            GameObject print = Instantiate(hitEffect, transform.position, Quaternion.identity);
-	            Destroy(print, 1f);
+	            GameObject effect = Instantiate(hitEffect, transform.position, Quaternion.identity);
+	            Destroy(effect, 1f);
 	            if (shooter) {
 	            	switch (other.gameObject.GetComponent<PowerController>().powerSeq) {
 	            		case 1:
@@ -218,11 +218,11 @@ public class BatEnemy : MonoBehaviour {
 	        }
 	    }else if (other.gameObject.layer == 17){
             health = -1f;
-            GameObject print = Instantiate(hitEffect, transform.position, Quaternion.identity);
-            Destroy(print, 1f);
+            GameObject effect = Instantiate(hitEffect, transform.position, Quaternion.identity);
+            Destroy(effect, 1f);
 	    }else if (other.gameObject.layer == 18){
-            GameObject print = Instantiate(hitEffect, transform.position, Quaternion.identity);
-            Destroy(print, 1f);
+            GameObject effect = Instantiate(hitEffect, transform.position, Quaternion.identity);
+            Destroy(effect, 1f);
             if (shooter) {
                 hit = true;
                 health -= 15;

@@ -16,7 +16,7 @@ public class Boss1 : MonoBehaviour {
 	public Slider enemyHealthBar;
 	public GameObject points;
 	public AudioClip deathBurst, deathVoice;
-	private float y0, x0,x01, y01, amplitude = 0.1f,range = 5.4f, speed = 5f, movSpeed = 1.5f;
+	private float y0, x0,startScaleX, startScaleY, amplitude = 0.1f,range = 5.4f, speed = 5f, movSpeed = 1.5f;
 	private OruController player;
 
 
@@ -38,8 +38,8 @@ public class Boss1 : MonoBehaviour {
 		Rb = GetComponent<Rigidbody2D>();
 		enemyHealthBar.value = 100;
 
-		x01 = transform.localScale.x;
-		y01 = transform.localScale.y;
+		startScaleX = transform.localScale.x;
+		startScaleY = transform.localScale.y;
 	}
 	
 	void FixedUpdate () {
@@ -62,7 +62,7 @@ public class Boss1 : MonoBehaviour {
 
 					// Width and height move in opposite phase, giving a squash while hit; the
 					// original scale is put back once the flash ends.
-					transform.localScale = new Vector2(x01 - amplitude1 * Mathf.Sin(blinkSpeed * Time.time), y01 + amplitude1 * Mathf.Sin(blinkSpeed * Time.time));
+					transform.localScale = new Vector2(startScaleX - amplitude1 * Mathf.Sin(blinkSpeed * Time.time), startScaleY + amplitude1 * Mathf.Sin(blinkSpeed * Time.time));
 				}
 				else {
 					hit = false;
@@ -70,7 +70,7 @@ public class Boss1 : MonoBehaviour {
 					flashCounter = 0.1f;
 					EnemySprite.material = defaultMaterial;
 
-					transform.localScale = new Vector2(x01, y01);
+					transform.localScale = new Vector2(startScaleX, startScaleY);
 				}
 
 			}else {
@@ -92,8 +92,8 @@ public class Boss1 : MonoBehaviour {
 								// The scene's build index minus 2 picks the counter slot, so this
 								// only holds for scenes at index 2 or above.
 								GameManager.instance.TotalEnemies[SceneManager.GetActiveScene().buildIndex - 2]++;
-								GameObject bs = Instantiate(bug, (Vector2)transform.position, Quaternion.identity);
-								bs.GetComponent<Rigidbody2D>().AddForce(Vector2.right * force, ForceMode2D.Impulse);
+								GameObject newBug = Instantiate(bug, (Vector2)transform.position, Quaternion.identity);
+								newBug.GetComponent<Rigidbody2D>().AddForce(Vector2.right * force, ForceMode2D.Impulse);
 							}
 						}
 
@@ -107,8 +107,8 @@ public class Boss1 : MonoBehaviour {
 			// key and sounds to this one step.
 			player.killedEnemies++;
 			player.killingPoints += killPoints;
-			GameObject p = Instantiate(points, transform.position, Quaternion.identity);
-			p.GetComponent<killPoints>().points = killPoints;
+			GameObject killLog = Instantiate(points, transform.position, Quaternion.identity);
+			killLog.GetComponent<killPoints>().points = killPoints;
 			enemyHealthBar.enabled = false;
 			Instantiate(deathParticle, transform.position,transform.rotation);
 			Instantiate(key, transform.position, transform.rotation);
@@ -128,13 +128,13 @@ public class Boss1 : MonoBehaviour {
 		if(other.gameObject.GetComponent<laser>()) {
 			hit = true;
 			health -= 6;
-			GameObject g = Instantiate(hitEffect, transform.position, Quaternion.identity);
-			Destroy(g, 1f);
+			GameObject effect = Instantiate(hitEffect, transform.position, Quaternion.identity);
+			Destroy(effect, 1f);
 		}
 
 		else if(other.gameObject.layer == 13 && other.GetComponent<PowerController>().shooterValue == 0) {
-			GameObject f = Instantiate(hitEffect, transform.position, Quaternion.identity);
-			Destroy(f, 1f);
+			GameObject effect = Instantiate(hitEffect, transform.position, Quaternion.identity);
+			Destroy(effect, 1f);
 			switch (other.gameObject.GetComponent<PowerController>().powerSeq) {
 				case 1: health -= 3; break;
 				case 2: health -= 4.5f; break;
@@ -149,13 +149,13 @@ public class Boss1 : MonoBehaviour {
 			hit = true;
 			// Assigned rather than subtracted, so a hit from layer 17 kills at once.
 			health = -6;
-			GameObject g = Instantiate(hitEffect, transform.position, Quaternion.identity);
-			Destroy(g, 1f);
+			GameObject effect = Instantiate(hitEffect, transform.position, Quaternion.identity);
+			Destroy(effect, 1f);
 		}
 		else if(other.gameObject.layer == 18) {
 			hit = true;
-			GameObject g = Instantiate(hitEffect, transform.position, Quaternion.identity);
-			Destroy(g, 1f);
+			GameObject effect = Instantiate(hitEffect, transform.position, Quaternion.identity);
+			Destroy(effect, 1f);
 			health -= 7.5f;
 		}
 		

@@ -78,14 +78,14 @@ public class DialogueManager : MonoBehaviour {
 
 		// Stops the letters of the sentence before it still being typed.
 		StopAllCoroutines();
-		StartCoroutine(TypeSentenece(sentence));
+		StartCoroutine(TypeSentence(sentence));
 
 
 
 
 	}
 
-	IEnumerator TypeSentenece(string sentence)
+	IEnumerator TypeSentence(string sentence)
 	{
 		dialogueText.text = string.Empty;
 		int i = 1;

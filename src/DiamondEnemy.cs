@@ -100,15 +100,15 @@ public class DiamondEnemy : MonoBehaviour {
 								shootPos.x -= 2.6f;
 							}
 							shootPos.y -= 0.4f;
-							GameObject cube = Instantiate (power, shootPos, Quaternion.identity);
+							GameObject shot = Instantiate (power, shootPos, Quaternion.identity);
 							shootRot = rot;
-							cube.transform.eulerAngles = shootRot;
+							shot.transform.eulerAngles = shootRot;
 							if (SoundManager.instance.audioSound) {
 								AudioSource.PlayClipAtPoint (shockSound, GameManager.instance.mainCamPosition, 1.0f);
 							}
 							// The shot lives only 0.4 s, so it acts as a short beam rather than a
 							// travelling bullet.
-							Destroy (cube, 0.4f);
+							Destroy (shot, 0.4f);
 						}
 					}
 				} else {
@@ -123,8 +123,8 @@ public class DiamondEnemy : MonoBehaviour {
 			Player.GetComponent<OruController>().killedEnemies ++;
             Player.GetComponent<OruController>().killingPoints += this.killPoints;
 			if (door) {
-				Animator anim = door.GetComponent<Animator>();
-				anim.SetTrigger("open");
+				Animator doorAnim = door.GetComponent<Animator>();
+				doorAnim.SetTrigger("open");
 				door.GetComponent<BoxCollider2D>().enabled = false;
 			}
 

@@ -22,7 +22,7 @@ public class KingGod : MonoBehaviour
 
     private float cooldown = 0.1f;
     private float delay = 4.0f;
-    private float delay1 = 3.0f;
+    private float deathDelay = 3.0f;
     private float health = 100.0f;
     private Vector3 shootPos;
     private Animator anim;
@@ -44,7 +44,7 @@ public class KingGod : MonoBehaviour
     //attack
     private bool laserAttack = true;
     private float laserTimer = 2.7f;
-    private float Timer = 8f;
+    private float bulletTimer = 8f;
     private float start = 273.5f, finish = 293f;
     public bool first;
     private Rigidbody2D Rb;
@@ -156,14 +156,14 @@ public class KingGod : MonoBehaviour
 
 
             //after few secs 
-            delay1 -= Time.deltaTime;
+            deathDelay -= Time.deltaTime;
 
             Vector3 pos = new Vector3(transform.position.x + Random.Range(-1f, 1f), transform.position.y + Random.Range(-1f, 1f), 0);
 
             if (cooldown < 0.0f)
             {
                 //blast 
-                GameObject obj1 = Instantiate(blast, pos, Quaternion.identity);
+                GameObject blastEffect = Instantiate(blast, pos, Quaternion.identity);
 
                 if (SoundManager.instance.audioSound)
                 {
@@ -176,24 +176,24 @@ public class KingGod : MonoBehaviour
                 }
 
                 cooldown = 0.14f;
-                Destroy(obj1, 0.5f);
+                Destroy(blastEffect, 0.5f);
             }
 
-            if (delay1 < 0)
+            if (deathDelay < 0)
             {
                 //destroy instanctiate pointes and effects 
 
-                GameObject obj = Instantiate(points, transform.position, Quaternion.identity);
-                obj.GetComponent<killPoints>().points = killPoints;
+                GameObject killLog = Instantiate(points, transform.position, Quaternion.identity);
+                killLog.GetComponent<killPoints>().points = killPoints;
                 player.GetComponent<OruController>().killedEnemies++;
                 player.GetComponent<OruController>().killingPoints += killPoints;
 
                 Instantiate(deathParticles, transform.position, transform.rotation);
 
                 //open door 
-                Animator anim = door.GetComponent<Animator>();
+                Animator doorAnim = door.GetComponent<Animator>();
 
-                anim.SetTrigger("open");
+                doorAnim.SetTrigger("open");
                 door.GetComponent<BoxCollider2D>().enabled = false;
 
                 // Celebration only plays where particles are assigned, which marks the final
@@ -255,12 +255,12 @@ public class KingGod : MonoBehaviour
                     }
                     else
                     {
-                        Timer -= Time.deltaTime;
+                        bulletTimer -= Time.deltaTime;
                         // The bullet phase lasts 8 seconds before the laser phase resumes.
-                        if (Timer < 0f)
+                        if (bulletTimer < 0f)
                         {
                             laserAttack = true;
-                            Timer = 8f;
+                            bulletTimer = 8f;
                         }
 
 
@@ -282,24 +282,24 @@ public class KingGod : MonoBehaviour
 
                             myVector.Normalize();
 
-                            GameObject thrownObject1 = Instantiate(bullet, shootPos, Quaternion.identity);
+                            GameObject shot = Instantiate(bullet, shootPos, Quaternion.identity);
                             // shooterValue 1 marks the bullet as enemy fire so the powers checks
                             // in these scripts ignore it.
-                            thrownObject1.GetComponent<PowerController>().shooterValue = 1;
+                            shot.GetComponent<PowerController>().shooterValue = 1;
                             // The vector points from the player to the boss, so the negative
                             // factor sends the bullet toward the player at speed 5.
-                            thrownObject1.GetComponent<Rigidbody2D>().velocity = myVector * (-5.0f);
+                            shot.GetComponent<Rigidbody2D>().velocity = myVector * (-5.0f);
 
                             // Bullets moving right are turned 180 degrees about y so the sprite
                             // faces its travel direction.
-                            if (thrownObject1.GetComponent<Rigidbody2D>().velocity.x > 0f)
+                            if (shot.GetComponent<Rigidbody2D>().velocity.x > 0f)
                             {
-                                Vector3 dir = thrownObject1.transform.eulerAngles;
+                                Vector3 dir = shot.transform.eulerAngles;
                                 dir.y = 180f;
-                                thrownObject1.transform.eulerAngles = dir;
+                                shot.transform.eulerAngles = dir;
                             }
 
-                            Destroy(thrownObject1, 6f);
+                            Destroy(shot, 6f);
                         }
                         if (delay < 0.0f)
                         {
@@ -330,14 +330,14 @@ public class KingGod : MonoBehaviour
         {
             health -= 4.0f;
 
-            GameObject hit = Instantiate(hitEffect, transform.position, Quaternion.identity);
-            Destroy(hit, 1f);
+            GameObject effect = Instantiate(hitEffect, transform.position, Quaternion.identity);
+            Destroy(effect, 1f);
         }
         else if ((other.gameObject.layer == 13) && (other.GetComponent<PowerController>().shooterValue == 0)) //powers
         {
 
-            GameObject hit = Instantiate(hitEffect, other.gameObject.transform.position, Quaternion.identity);
-            Destroy(hit, 1f);
+            GameObject effect = Instantiate(hitEffect, other.gameObject.transform.position, Quaternion.identity);
+            Destroy(effect, 1f);
 
             switch (other.gameObject.GetComponent<PowerController>().powerSeq)
             {
@@ -352,20 +352,20 @@ public class KingGod : MonoBehaviour
         }
         else if (other.gameObject.layer == 17)  // bullet
         {
-            this.hit = true;
+            hit = true;
             // A bullet sets health to -3, which skips the 70 retreat check's else branch and
             // starts the death sequence.
             health = -3f;
 
-            GameObject hit = Instantiate(hitEffect, transform.position, Quaternion.identity);
-            Destroy(hit, 1f);
+            GameObject effect = Instantiate(hitEffect, transform.position, Quaternion.identity);
+            Destroy(effect, 1f);
 
         }
         else if (other.gameObject.layer == 18)  // arrow
         {
 
-            GameObject hit = Instantiate(hitEffect, transform.position, Quaternion.identity);
-            Destroy(hit, 1f);
+            GameObject effect = Instantiate(hitEffect, transform.position, Quaternion.identity);
+            Destroy(effect, 1f);
 
             health -= 6f;
         }

@@ -153,9 +153,9 @@ public class LaserEye : MonoBehaviour
             //open door 
             if (door)
             {
-                Animator anim = door.GetComponent<Animator>();
+                Animator doorAnim = door.GetComponent<Animator>();
 
-                anim.SetTrigger("open");
+                doorAnim.SetTrigger("open");
                 door.GetComponent<BoxCollider2D>().enabled = false;
             }
             else if (multiKey)
@@ -198,17 +198,17 @@ public class LaserEye : MonoBehaviour
 
             if (other.gameObject.GetComponent<laser>())
             {
-                GameObject hit = Instantiate(hitEffect, transform.position, Quaternion.identity);
-                Destroy(hit, 1f);
+                GameObject effect = Instantiate(hitEffect, transform.position, Quaternion.identity);
+                Destroy(effect, 1f);
                 health -= 17.5f;
-                this.hit = true;
+                hit = true;
             }
             else if (other.gameObject.GetComponent<PowerController>().shooterValue == 0)
             {
-                this.hit = true;
+                hit = true;
 
-                GameObject hit = Instantiate(hitEffect, transform.position, Quaternion.identity);
-                Destroy(hit, 1f);
+                GameObject effect = Instantiate(hitEffect, transform.position, Quaternion.identity);
+                Destroy(effect, 1f);
 
                 switch (other.gameObject.GetComponent<PowerController>().powerSeq)
                 {
@@ -230,20 +230,20 @@ public class LaserEye : MonoBehaviour
         }
         else if (other.gameObject.layer == 17)   //bullet
         {
-            GameObject hit = Instantiate(hitEffect, transform.position, Quaternion.identity);
-            Destroy(hit, 1f);
+            GameObject effect = Instantiate(hitEffect, transform.position, Quaternion.identity);
+            Destroy(effect, 1f);
 
-            this.hit = true;
+            hit = true;
             // Any bullet is an instant kill.
             health = -1f;
 
         }
         else if (other.gameObject.layer == 18)   //arrow
         {
-            GameObject hit = Instantiate(hitEffect, transform.position, Quaternion.identity);
-            Destroy(hit, 1f);
+            GameObject effect = Instantiate(hitEffect, transform.position, Quaternion.identity);
+            Destroy(effect, 1f);
 
-            this.hit = true;
+            hit = true;
             health -= 17.5f;
         }
     }

@@ -133,9 +133,9 @@ public class LevelMenuCoins : MonoBehaviour
         // Ticks are 100 nanoseconds; dividing by TicksPerMillisecond gives the time since the last
         // click in milliseconds.
         diff = (ulong)System.DateTime.Now.Ticks - SaveAndLoad.savedGame[0].LastFreeCoinsClick;
-        ulong m = diff / System.TimeSpan.TicksPerMillisecond;
+        ulong msSinceClick = diff / System.TimeSpan.TicksPerMillisecond;
         // Negative once the wait has passed, which IsFreeCoinButtonReady treats as ready.
-        return (msToWaitForFreeCoinsButtonActive - m) / 1000.0f;
+        return (msToWaitForFreeCoinsButtonActive - msSinceClick) / 1000.0f;
     }
 
     public void showRewardCoinsPrompt()

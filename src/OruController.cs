@@ -64,13 +64,13 @@ public class OruController : MonoBehaviour
 
 	
 
-  private bool done;
+  private bool hitSoundPlayed;
   public float health;
   public Slider playerHealthBar;
 	public GameObject HealthFillArea;
 	public Material Flash;
 	public Vector2 offset = new Vector2(0.4f,0.1f);
-	private bool grounded,grounded2;
+	private bool grounded,onWall;
 	public float cooldown=2;
 	private bool canShoot = true; 
 	private float powerSpeed=10;
@@ -88,7 +88,7 @@ public class OruController : MonoBehaviour
 
 	public float SuperPower;
 	public Slider playerPowerBar;
-	private bool jump,jump1;
+	private bool jump,jumpHeld;
 	
 
 	private bool jumpFromWall;
@@ -110,7 +110,7 @@ public class OruController : MonoBehaviour
   private Vector2 lineCastPos,lineCastPos2;
 
 
-	private float x01,y01;
+	private float startScaleX,startScaleY;
 
 
   void Start()
@@ -152,8 +152,8 @@ public class OruController : MonoBehaviour
 			powerSpeed=-10;
 		}
 
-		x01 = transform.localScale.x;
-		y01 = transform.localScale.y;
+		startScaleX = transform.localScale.x;
+		startScaleY = transform.localScale.y;
 
 		ReviveCountText.GetComponent<Text>().text =GameManager.instance.GetReviveTryCount()+"";
 
@@ -217,7 +217,7 @@ public class OruController : MonoBehaviour
 
 			// The jump request is copied here each frame and read in FixedUpdate, so a press is
 			// seen by physics steps until it is released.
-			jump =	jump1;
+			jump =	jumpHeld;
 			
 			// While the powerup animation plays the body is frozen and doingSetup blocks movement,
 			// jumping and shooting.
@@ -243,7 +243,7 @@ public class OruController : MonoBehaviour
     grounded = Physics2D.OverlapCircle(groundCheckTransform3.position,0.2f,groundCheckLayerMask);
     // Wall contact is tested with two short rays, one at the upper body and one near the feet,
     // cast opposite transform.right.
-    grounded2 = Physics2D.Linecast(lineCastPos,lineCastPos-toVector2(transform.right)*0.35f,wallCheckLayerMask)||Physics2D.Linecast(lineCastPos2,lineCastPos2-toVector2(transform.right)*0.35f,wallCheckLayerMask);
+    onWall = Physics2D.Linecast(lineCastPos,lineCastPos-toVector2(transform.right)*0.35f,wallCheckLayerMask)||Physics2D.Linecast(lineCastPos2,lineCastPos2-toVector2(transform.right)*0.35f,wallCheckLayerMask);
 
  
 		// Death runs every physics step while health stays at or below zero; the death flag stops
@@ -275,7 +275,7 @@ public class OruController : MonoBehaviour
 					}
 				
 			PlayerSprite.color = new Color(255,255,255,1);
-			transform.localScale = new Vector2(x01, y01);
+			transform.localScale = new Vector2(startScaleX, startScaleY);
 			// Invoke is queued again each step until a revive restores health.
 			Invoke("PlayerDeath",2f);
 
@@ -285,7 +285,7 @@ public class OruController : MonoBehaviour
 		{  
 			if(flashActive)
 			{
-        if(SoundManager.instance.audioSound&&!done)
+        if(SoundManager.instance.audioSound&&!hitSoundPlayed)
         { 
           // Random.Range with int bounds excludes the upper bound, so x is 0 or 1 and each hit
           // sound has even odds.
@@ -302,9 +302,9 @@ public class OruController : MonoBehaviour
           }
             
 						
-          done =true;
+          hitSoundPlayed =true;
         }
-				transform.localScale = new Vector2(x01-amplitude*Mathf.Sin(blinkSpeed*Time.time), y01+0.05f*Mathf.Sin(blinkSpeed*Time.time));
+				transform.localScale = new Vector2(startScaleX-amplitude*Mathf.Sin(blinkSpeed*Time.time), startScaleY+0.05f*Mathf.Sin(blinkSpeed*Time.time));
 				// The flash runs in thirds of flashLength: faint, solid, faint red; reaching zero
 				// ends it and resets the counter and the sound latch.
 				if(flashCounter > flashLength* 0.66f)
@@ -322,13 +322,13 @@ public class OruController : MonoBehaviour
 					PlayerSprite.color = new Color(255,0,0,1);
 					flashActive = false;
 					flashCounter= flashLength;
-          done = false;
+          hitSoundPlayed = false;
 				}
 				flashCounter-= Time.deltaTime;
 			}
       else{ 
 			PlayerSprite.color = new Color(255,255,255,1);
-				transform.localScale = new Vector2(x01, y01);
+				transform.localScale = new Vector2(startScaleX, startScaleY);
       }
 			if(wallJump)
 			{ 
@@ -362,17 +362,17 @@ public class OruController : MonoBehaviour
           }
           
         }
-        else if (grounded2 && !jumpKeyDown&&!grounded&&stoppedJumping)
+        else if (onWall && !jumpKeyDown&&!grounded&&stoppedJumping)
         {
           jumpKeyDown = true;
-          int walJumpDir =-1;
+          int wallJumpDir =-1;
           // The wall jump pushes away from the side being faced: 10 right when facing left (yaw
           // 0), else 10 left, with 12 up.
           if(currRot.y == 0)
           {
-            walJumpDir=1;
+            wallJumpDir=1;
           }
-          Rb.velocity = new Vector2(10*walJumpDir,12);
+          Rb.velocity = new Vector2(10*wallJumpDir,12);
           jumpFromWall=true;
           wallJump = true;
           if(SoundManager.instance.audioSound)
@@ -420,7 +420,7 @@ public class OruController : MonoBehaviour
       } 
       
 
-			if(grounded2)
+			if(onWall)
 			{
 				anim.SetBool("wall",true);
 
@@ -505,7 +505,7 @@ public class OruController : MonoBehaviour
 		
 		
 		// Sliding on a wall caps fall speed at 5; otherwise falling is capped at 15.5.
-		if (Rb.velocity.y < -5f && grounded2) {
+		if (Rb.velocity.y < -5f && onWall) {
 			Rb.velocity = new Vector2 (Rb.velocity.x, -5f);
 		} else if (Rb.velocity.y < -15.5f) {
 			Rb.velocity = new Vector2 (Rb.velocity.x, -15.5f);
@@ -582,7 +582,7 @@ public class OruController : MonoBehaviour
 			else if(!grounded)
 			{
 				audioSource.Pause();
-				if(canMoveInAir&&!grounded2&&!wallJump)
+				if(canMoveInAir&&!onWall&&!wallJump)
 				{ 
 
 					// Reversing in air zeroes horizontal speed first, so the turn is immediate
@@ -605,7 +605,7 @@ public class OruController : MonoBehaviour
 			
 		}else
 		{  audioSource.Pause();
-			if(canMoveInAir&&!grounded2&&!wallJump)
+			if(canMoveInAir&&!onWall&&!wallJump)
 			{ 
 
 				if(Rb.velocity.x > 0 && h < 0)
@@ -637,10 +637,10 @@ public class OruController : MonoBehaviour
    {
     if(state ==1)
 	{ 
-      jump1 = true;
+      jumpHeld = true;
 	
      }else{
-		jump1=false;
+		jumpHeld=false;
 	
 	}
    
@@ -656,20 +656,20 @@ public class OruController : MonoBehaviour
 		if(!GameManager.instance.doingSetup)
 		{
 		// No shot during the run power or while touching a wall.
-		if(health>0 && powerSeq!=4 &&!grounded2)
+		if(health>0 && powerSeq!=4 &&!onWall)
 		{ 
-        // pow defaults to powerSpark, which is never instantiated here, so the rotation for powers
+        // spark defaults to powerSpark, which is never instantiated here, so the rotation for powers
         // 1, 3 and 6 relies on each case replacing it.
-        GameObject pow = powerSpark;
+        GameObject spark = powerSpark;
 
      switch(powerSeq)
         {
         case 1:
          
 					power = power1;
-					pow = Instantiate(powerSpark1, groundCheckTransform2.position, Quaternion.identity);
-					pow.transform.parent = transform;
-          Destroy(pow,0.333f);
+					spark = Instantiate(powerSpark1, groundCheckTransform2.position, Quaternion.identity);
+					spark.transform.parent = transform;
+          Destroy(spark,0.333f);
          if(SoundManager.instance.audioSound)
          { 
            AudioSource.PlayClipAtPoint(shootSound,mainCam.transform.position,0.8f);
@@ -689,9 +689,9 @@ public class OruController : MonoBehaviour
         case 3:
 					SuperPower-=9;
 						power = power3;
-					pow = Instantiate(powerSpark2, transform.position, Quaternion.identity);
-					pow.transform.parent = transform;
-          Destroy(pow,0.3f);
+					spark = Instantiate(powerSpark2, transform.position, Quaternion.identity);
+					spark.transform.parent = transform;
+          Destroy(spark,0.3f);
           if(SoundManager.instance.audioSound)
           {
             AudioSource.PlayClipAtPoint(FireBallSound,mainCam.transform.position,1f);
@@ -716,9 +716,9 @@ public class OruController : MonoBehaviour
 						SuperPower-=8;
       
 					power = power5;
-					pow = Instantiate(powerSpark3, groundCheckTransform2.position, Quaternion.identity);
-					pow.transform.parent = transform;
-          Destroy(pow,0.3f);
+					spark = Instantiate(powerSpark3, groundCheckTransform2.position, Quaternion.identity);
+					spark.transform.parent = transform;
+          Destroy(spark,0.3f);
           if(SoundManager.instance.audioSound)
           {
             AudioSource.PlayClipAtPoint(LaserSound,mainCam.transform.position,1f);
@@ -729,16 +729,16 @@ public class OruController : MonoBehaviour
         }
 
 	
-				GameObject p =Instantiate(power,groundCheckTransform2.position, Quaternion.identity);
+				GameObject projectile =Instantiate(power,groundCheckTransform2.position, Quaternion.identity);
 
 
 				// Projectiles face left by default, so they are turned around when firing right.
 				if(powerSpeed>0){
-					Vector3 cR= p.transform.eulerAngles;
-					cR.y=180;
-				p.transform.eulerAngles = cR;
+					Vector3 shotRot= projectile.transform.eulerAngles;
+					shotRot.y=180;
+				projectile.transform.eulerAngles = shotRot;
 				if(powerSeq==1||powerSeq==3||powerSeq==6)
-				pow.transform.eulerAngles = cR;
+				spark.transform.eulerAngles = shotRot;
 				}
 					
       
@@ -748,17 +748,17 @@ public class OruController : MonoBehaviour
 				// Power 6 sets no velocity or lifetime here, and only non-6 thrown shots are
 				// marked shooterValue 0, which PowerController counts as the player's.
 				if(powerSeq !=6){
-				p.GetComponent<Rigidbody2D>().velocity= new Vector2(powerSpeed,0);
+				projectile.GetComponent<Rigidbody2D>().velocity= new Vector2(powerSpeed,0);
 
-				Destroy(p,0.46f);
-				p.GetComponent<PowerController>().shooterValue=0;
+				Destroy(projectile,0.46f);
+				projectile.GetComponent<PowerController>().shooterValue=0;
 				}
         
 			}else
 			{
 			// Power 5 is a short thrust that moves at half speed and lasts 0.18 s.
-			p.GetComponent<Rigidbody2D>().velocity= new Vector2(powerSpeed/2,0);
-			Destroy(p,0.18f);
+			projectile.GetComponent<Rigidbody2D>().velocity= new Vector2(powerSpeed/2,0);
+			Destroy(projectile,0.18f);
 			}
       
 		}

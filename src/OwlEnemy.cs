@@ -19,7 +19,7 @@ public class OwlEnemy : MonoBehaviour {
     private float coolDown = 2;
     private Animator anim;
     private Vector2 pos;
-    private Vector2 p;
+    private Vector2 startPos;
     /// <summary>
     /// Eight points one unit around the start position, used as directions for the ring shot.
     /// </summary>
@@ -41,9 +41,9 @@ public class OwlEnemy : MonoBehaviour {
     public AudioClip deathVoice;
     // Use this for initialization
     void Start () {
-        p = transform.position;
+        startPos = transform.position;
         enemyHealthBar.value = 100;
-        pos = p;
+        pos = startPos;
         pos.x += 1;
         // Order: right, down-right, down, down-left, left, up-left, up, up-right.
         wayPoints[0] = pos;
@@ -77,8 +77,8 @@ public class OwlEnemy : MonoBehaviour {
             // the frame, so the script is disabled to keep a later step from repeating them.
             Instantiate(deathParticle, transform.position, transform.rotation);
             Instantiate(key, transform.position, Quaternion.identity);
-            GameObject damageTaken = Instantiate(points, transform.position, Quaternion.identity);
-            damageTaken.GetComponent<killPoints>().points = killPoints;
+            GameObject killLog = Instantiate(points, transform.position, Quaternion.identity);
+            killLog.GetComponent<killPoints>().points = killPoints;
             FindObjectOfType<setCameraView>().enemyAlive = false;
             Player.GetComponent<OruController>().killedEnemies++;
             Player.GetComponent<OruController>().killingPoints+= killPoints;
@@ -124,11 +124,11 @@ public class OwlEnemy : MonoBehaviour {
                             anim.SetBool("attack", true);
                             coolDown = 2;
                             // Random.Range with ints excludes the upper bound, giving 0, 1 or 2.
-                            int shooter = Random.Range(0, 3);
+                            int attackRoll = Random.Range(0, 3);
 
-                            // && binds tighter than ||, so this reads (shooter == 2 && advance) ||
+                            // && binds tighter than ||, so this reads (attackRoll == 2 && advance) ||
                             // firingStart; once a burst starts it continues whatever the roll.
-                            if (shooter == 2 && advance || firingStart)
+                            if (attackRoll == 2 && advance || firingStart)
                             {
                                 if (multiShots > 0)
                                 {
@@ -157,15 +157,15 @@ public class OwlEnemy : MonoBehaviour {
                                     multiShots = 5;
                                 }
                             }
-                            else if (shooter == 0)
+                            else if (attackRoll == 0)
                             {
                                 if (SoundManager.instance.audioSound)
                                     AudioSource.PlayClipAtPoint(shootSound, new Vector3(transform.position.x, transform.position.y, -10), 1f);
                                 for (int i = 0; i < 8; i++)
                                 {
-                                    // p minus each way point points opposite that way point; the
-                                    // set covers all eight directions either way.
-                                    Vector2 wPoint = p - wayPoints[i];
+                                    // startPos minus each way point points opposite that way
+                                    // point; the set covers all eight directions either way.
+                                    Vector2 wPoint = startPos - wayPoints[i];
                                     wPoint.Normalize();
                                     GameObject enemyBullet = Instantiate(bullet, transform.position, Quaternion.identity);
                                     enemyBullet.GetComponent<PowerController>().boss = true;
@@ -174,7 +174,7 @@ public class OwlEnemy : MonoBehaviour {
                                     Destroy(enemyBullet, 4);
                                 }
                             }
-                            else if (shooter == 1)
+                            else if (attackRoll == 1)
                             {
                                 Vector2 dir = transform.position - Player.transform.position;
                                 dir.Normalize();
@@ -203,18 +203,18 @@ public class OwlEnemy : MonoBehaviour {
         {
             // Laser hits take 6 health each.
             health -= 6;
-            GameObject hit = Instantiate(hitEffect, transform.position, Quaternion.identity);
-            Destroy(hit, 1);
-            this.hit = true;
+            GameObject effect = Instantiate(hitEffect, transform.position, Quaternion.identity);
+            Destroy(effect, 1);
+            hit = true;
         }
         else if (other.gameObject.layer == 13)
         {
             // shooterValue 0 marks the player's shots; boss bullets carry 1 and are ignored here.
             if (other.gameObject.GetComponent<PowerController>().shooterValue == 0)
             {
-                GameObject hit = Instantiate(hitEffect, transform.position, Quaternion.identity);
-                Destroy(hit, 1);
-                this.hit = true;
+                GameObject effect = Instantiate(hitEffect, transform.position, Quaternion.identity);
+                Destroy(effect, 1);
+                hit = true;
                 // Damage grows with powerSeq: 1 takes 3, 2 takes 4.5, 3 takes 6; other values only
                 // flash.
                 switch (other.gameObject.GetComponent<PowerController>().powerSeq)
@@ -235,19 +235,19 @@ public class OwlEnemy : MonoBehaviour {
         }
         else if (other.gameObject.layer == 17)
         {
-            this.hit = true;
+            hit = true;
             // This sets health to -7.5 instead of subtracting, so a layer 17 hit kills on the next
             // step.
             health = -7.5f;
-            GameObject hit = Instantiate(hitEffect, transform.position, Quaternion.identity);
-            Destroy(hit, 1);
+            GameObject effect = Instantiate(hitEffect, transform.position, Quaternion.identity);
+            Destroy(effect, 1);
         }
         else if (other.gameObject.layer == 18)
         {
-            this.hit = true;
+            hit = true;
             health -= 7.5f;
-            GameObject hit = Instantiate(hitEffect, transform.position, Quaternion.identity);
-            Destroy(hit, 1);
+            GameObject effect = Instantiate(hitEffect, transform.position, Quaternion.identity);
+            Destroy(effect, 1);
         }
     }
 }

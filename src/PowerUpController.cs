@@ -11,7 +11,7 @@ public class PowerUpController : MonoBehaviour {
 	public int PowerSeq;
 	private float amplitude = 0.3f;
     private float speed =2f;
-	private float x01,y01;
+	private float startScaleX,startScaleY;
 	private bool blink;
 	private float delay=0.8f,blinkDelay=0.3f;
 	public float amplitude1=0.2f;
@@ -21,8 +21,8 @@ public class PowerUpController : MonoBehaviour {
 	void Start () {
 
 		y0 = transform.position.y;
-		x01 = transform.localScale.x;
-		y01 = transform.localScale.y;
+		startScaleX = transform.localScale.x;
+		startScaleY = transform.localScale.y;
 		
 	}
 	
@@ -32,10 +32,10 @@ public class PowerUpController : MonoBehaviour {
 	// Squash pulses 0.3 s, then rests 0.8 s, repeating.
 	if(blinkDelay>0)
 	{
-		transform.localScale = new Vector2(x01-amplitude1*Mathf.Sin(blinkSpeed*Time.time),y01+amplitude1*Mathf.Sin(blinkSpeed*Time.time));
+		transform.localScale = new Vector2(startScaleX-amplitude1*Mathf.Sin(blinkSpeed*Time.time),startScaleY+amplitude1*Mathf.Sin(blinkSpeed*Time.time));
 		blinkDelay-=Time.deltaTime;
 	}else
-	{   transform.localScale = new Vector2(x01,y01);
+	{   transform.localScale = new Vector2(startScaleX,startScaleY);
 		if(delay>0){
 			delay-=Time.deltaTime;
 		}else

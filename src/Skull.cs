@@ -7,7 +7,7 @@ public class Skull : MonoBehaviour {
 
 	public AudioClip evilLaughSound;
 	public AudioClip explodeSound;
-	Vector3 starPos;
+	Vector3 startPos;
 
 	void OnTriggerEnter2D (Collider2D other)
 	{
@@ -34,7 +34,7 @@ public class Skull : MonoBehaviour {
 				if (SoundManager.instance.audioSound) {
 					AudioSource.PlayClipAtPoint (evilLaughSound, GameManager.instance.mainCamPosition, 1);
 				}
-				starPos = transform.position;
+				startPos = transform.position;
 				// The skull is parked at the origin for 8 seconds, so it cannot trigger again
 				// right away, then SetPos puts it back.
 				transform.position = Vector3.zero;
@@ -46,6 +46,6 @@ public class Skull : MonoBehaviour {
 
 
 	void SetPos () {
-		transform.position = starPos;
+		transform.position = startPos;
 	}
 }

@@ -30,7 +30,7 @@ public class airMonster : MonoBehaviour {
     private int killPoints = 80;
     public bool multiKey;
     private Vector3 currRot;
-    private float x01, y01, HDiff, VDiff;
+    private float startScaleX, startScaleY, HDiff, VDiff;
     private float flashCounter = 0.2f;
     private float verticalDiff;
     private float horizontalDiff;
@@ -57,8 +57,8 @@ public class airMonster : MonoBehaviour {
         if (shooter) {
             killPoints = 120;
         }
-        x01 = transform.localScale.x;
-        y01 = transform.localScale.y;
+        startScaleX = transform.localScale.x;
+        startScaleY = transform.localScale.y;
         Rb = GetComponent<Rigidbody2D>();
         currRot = transform.eulerAngles;
     }
@@ -83,12 +83,12 @@ public class airMonster : MonoBehaviour {
 					if (flashCounter > 0) {
 						flashCounter -= Time.deltaTime;
                         EnemySprite.material = hitMaterial;
-                        transform.localScale = new Vector2(x01 - amplitude * Mathf.Sin(blinkSpeed * Time.time), y01 + amplitude * Mathf.Sin(blinkSpeed * Time.time));
+                        transform.localScale = new Vector2(startScaleX - amplitude * Mathf.Sin(blinkSpeed * Time.time), startScaleY + amplitude * Mathf.Sin(blinkSpeed * Time.time));
                     }else{
                         hit = false;
                         flashCounter = 0.2f;
                         EnemySprite.material = defaultMaterial;
-                        transform.localScale = new Vector2(x01, y01);
+                        transform.localScale = new Vector2(startScaleX, startScaleY);
                     }
                 }
                 else{
@@ -127,12 +127,12 @@ public class airMonster : MonoBehaviour {
                             coolDown -= Time.deltaTime;
                             if (coolDown < 0) {
                                 coolDown = 2f;
-                                GameObject print = Instantiate(power, (Vector2)transform.position, Quaternion.identity);
-                                print.GetComponent<PowerController>().shooterValue = 1;
+                                GameObject shot = Instantiate(power, (Vector2)transform.position, Quaternion.identity);
+                                shot.GetComponent<PowerController>().shooterValue = 1;
                                 // dir points from the player to the enemy, so the negative factor
                                 // sends the shot toward the player at 3.5 units per second.
-                                print.GetComponent<Rigidbody2D>().velocity = dir * -3.5f;
-                                Destroy(print, 2f);
+                                shot.GetComponent<Rigidbody2D>().velocity = dir * -3.5f;
+                                Destroy(shot, 2f);
                                 if (SoundManager.instance.audioSound) {
                                     AudioSource.PlayClipAtPoint(shootSound, GameManager.instance.mainCamPosition, 1f);
                                 }
@@ -219,16 +219,16 @@ public class airMonster : MonoBehaviour {
         if (other.gameObject.layer == 13) {
         	if (other.gameObject.GetComponent<laser>()) {
         		hit = true;
-	            GameObject print = Instantiate(hitEffect, transform.position, Quaternion.identity);
-	            Destroy(print, 1f);
+	            GameObject effect = Instantiate(hitEffect, transform.position, Quaternion.identity);
+	            Destroy(effect, 1f);
                 if (!shooter) {
                     health = -1f;
                 }
 	            health -= 52f;
         	}else if (other.gameObject.GetComponent<PowerController>().shooterValue == 0) {
 	            hit = true;
-	            GameObject print = Instantiate(hitEffect, transform.position, Quaternion.identity);
-	            Destroy(print, 1f);
+	            GameObject effect = Instantiate(hitEffect, transform.position, Quaternion.identity);
+	            Destroy(effect, 1f);
 	            if (shooter) {
 	            	// Shooters take 15, 25 or 40 damage for powerSeq 1 to 3, so from 100 health it
 	            	// takes three level-3 hits; any other level kills outright.
@@ -254,11 +254,11 @@ public class airMonster : MonoBehaviour {
 	        }
 	    }else if (other.gameObject.layer == 17){
             health = -1f;
-            GameObject print = Instantiate(hitEffect, transform.position, Quaternion.identity);
-            Destroy(print, 1f);
+            GameObject effect = Instantiate(hitEffect, transform.position, Quaternion.identity);
+            Destroy(effect, 1f);
 	    }else if (other.gameObject.layer == 18){
-            GameObject print = Instantiate(hitEffect, transform.position, Quaternion.identity);
-            Destroy(print, 1f);
+            GameObject effect = Instantiate(hitEffect, transform.position, Quaternion.identity);
+            Destroy(effect, 1f);
             if (shooter) {
                 hit = true;
                 health -= 15;

@@ -13,9 +13,9 @@ public class envParallax : MonoBehaviour {
     int divY = 6;
     Vector2 playerPos;
     Vector3 targetPos;
-    float diff;
+    float diffX;
     float diffY;
-    Vector2 Diff = Vector2.zero;
+    Vector2 offset = Vector2.zero;
     bool isMetTheBoss;
     bool isPositionReset;
     bool isScreenFixed;
@@ -35,7 +35,7 @@ public class envParallax : MonoBehaviour {
 			isScreenFixed = false;
 			playerStartPos = Player.transform.position;
 			isPositionReset = false;
-			Diff = Vector2.zero;
+			offset = Vector2.zero;
 		}
         // During the boss fight the background stays put unless resetEnvPosition is set.
         if (!controller.finalBoss || controller.resetEnvPosition){
@@ -45,21 +45,21 @@ public class envParallax : MonoBehaviour {
             playerStartPos = Player.transform.position;
             // Turns the frozen background position into an offset so the background resumes from
             // where it stopped instead of jumping.
-            Diff.x = Player.transform.position.x - Diff.x;
-            Diff.y = Player.transform.position.y - Diff.y;
+            offset.x = Player.transform.position.x - offset.x;
+            offset.y = Player.transform.position.y - offset.y;
             isPositionReset = false;
         }
-        diff = (playerPos.x - playerStartPos.x) / divX;
+        diffX = (playerPos.x - playerStartPos.x) / divX;
         diffY = (playerPos.y - playerStartPos.y) / divY;
-        targetPos = new Vector2(playerPos.x - Diff.x, playerPos.y - Diff.y);
-        targetPos.x -= diff;
+        targetPos = new Vector2(playerPos.x - offset.x, playerPos.y - offset.y);
+        targetPos.x -= diffX;
         targetPos.y -= diffY;
         // Lerp by 4 x deltaTime eases about 8% of the remaining gap per 0.02 s step.
         this.transform.position = Vector3.Lerp(transform.position, targetPos, 4 * Time.deltaTime);
         }
         else {
 			if (!isScreenFixed){
-            Diff = this.transform.position;
+            offset = this.transform.position;
             isPositionReset = true;
 			isScreenFixed = true;
 			}

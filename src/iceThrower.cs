@@ -18,7 +18,7 @@ public class iceThrower : MonoBehaviour {
 	float forceMagnitude;
 	float horizontalDiff;
 	float verticalDiff;
-	int p;
+	int dir;
 
 	// Use this for initialization
 	void Start () {
@@ -53,14 +53,14 @@ public class iceThrower : MonoBehaviour {
         GameObject ball = Instantiate(iceBall, shootPos, Quaternion.identity);
 		// Diffs are read after the wait, so the aim uses the last measured position.
 		if (horizontalDiff > 0){
-		 p = 1;
+		 dir = 1;
 		} else {
-		 p = -1;
+		 dir = -1;
 		} 
 		// Speed scales with distance, e.g. 3.5 units away gives 0.5 of ballSpeed; range is under
 		// 7, so it stays below full speed.
 		forceMagnitude = Mathf.Abs(horizontalDiff / 7);
-		ball.GetComponent<Rigidbody2D>().velocity = new Vector2(ballSpeed * forceMagnitude * p, 0);
+		ball.GetComponent<Rigidbody2D>().velocity = new Vector2(ballSpeed * forceMagnitude * dir, 0);
 		Destroy (ball, 1);
         isCoroutineExecuting = false;
     }

@@ -9,12 +9,12 @@ public class movingBladesWall : MonoBehaviour {
     public GameObject player;
     public bool start;
     private float x;
-    private float startPos;
+    private float startX;
     private Vector2 pos;
 
     void Start () {
         x = transform.position.x;
-        startPos = x;
+        startX = x;
     }
 	
 	void FixedUpdate () {
@@ -31,7 +31,7 @@ public class movingBladesWall : MonoBehaviour {
                 x += 0.05f;
             }
             transform.position = new Vector2(x, transform.position.y);
-            if (transform.position.x > startPos + 105)
+            if (transform.position.x > startX + 105)
                 ResetPos();
             if (player.GetComponent<OruController>().health <= 0 && !IsInvoking("ResetPos"))
                 Invoke("ResetPos", 4);
@@ -40,9 +40,9 @@ public class movingBladesWall : MonoBehaviour {
 
     void ResetPos()
     {
-        transform.position = new Vector2(startPos, transform.position.y);
+        transform.position = new Vector2(startX, transform.position.y);
         start = false;
-        x = startPos;
+        x = startX;
     }
 
     void OnTriggerEnter2D(Collider2D other)

@@ -28,7 +28,7 @@ public class slidingMonster : MonoBehaviour {
     private float climbDuration = 0.5f;
     private bool wallClimb;
     private bool attack;
-    int p = 1;
+    int dir = 1;
     private bool isCoroutineExecuting;
     public float vomitSpeed = 3;
     private Vector3 shootPos;
@@ -56,13 +56,13 @@ public class slidingMonster : MonoBehaviour {
             if (horizontalDiff > 0)
             {
               
-                // p aims the shot toward the player's side regardless of which way the monster
+                // dir aims the shot toward the player's side regardless of which way the monster
                 // faces.
-                p = 1;
+                dir = 1;
             }
             else {
                 
-                p = -1;
+                dir = -1;
             }
 
             // Probes start half a width behind the center along transform.right, which flips when
@@ -166,7 +166,7 @@ public class slidingMonster : MonoBehaviour {
         
         yield return new WaitForSeconds(time);
         GameObject vomit = Instantiate(bullet, shootPos, Quaternion.identity);
-        vomit.GetComponent<Rigidbody2D>().velocity = new Vector2(vomitSpeed * forceMagnitude * p, 0);   // applies a force to the bullet                     
+        vomit.GetComponent<Rigidbody2D>().velocity = new Vector2(vomitSpeed * forceMagnitude * dir, 0);   // applies a force to the bullet                     
         Destroy(vomit, 1.3f);
         isCoroutineExecuting = false;
     }
