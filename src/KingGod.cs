@@ -98,7 +98,7 @@ public class KingGod : MonoBehaviour
         }
 
 
-        //healtbar
+        //health bar
         enemyHealthBar.value = health;
 
         //flash
@@ -181,7 +181,7 @@ public class KingGod : MonoBehaviour
 
             if (deathDelay < 0)
             {
-                //destroy instanctiate pointes and effects 
+                //points and effects
 
                 GameObject killLog = Instantiate(points, transform.position, Quaternion.identity);
                 killLog.GetComponent<killPoints>().points = killPoints;

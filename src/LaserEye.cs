@@ -61,7 +61,7 @@ public class LaserEye : MonoBehaviour
         if (health > 0f)
         {
 
-            //max velocity fo swan
+            //max velocity
             if (rb.velocity.y > maxVel)
             {
                 rb.velocity = new Vector2(rb.velocity.x, maxVel);

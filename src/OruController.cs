@@ -710,7 +710,7 @@ public class OruController : MonoBehaviour
 				case 6:
 					// Scenes with build index below 10 charge 20 per laser shot; later scenes
 					// charge 8.
-					if((SceneManager.GetActiveScene ().buildIndex-1) < (9))
+					if(SceneManager.GetActiveScene ().buildIndex < 10)
 							SuperPower-=20;
 					else
 						SuperPower-=8;

@@ -13,7 +13,7 @@ public class loadingScreen : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        loading = GetComponent<UnityEngine.UI.Text>();
+        loading = GetComponent<Text>();
     }
 
     // Update is called once per frame
