@@ -32,7 +32,6 @@ public class LaserEye : MonoBehaviour
 
     public int killPoints = 150;
 
-    private int p;
     private GameObject shoot;
 
     private float flashCounter = 0.2f;
