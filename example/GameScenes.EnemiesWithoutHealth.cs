@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Builders for the enemies that have no health: FireBug, EggMonster, magneto with its child,
-/// iceThrower, crazyBall, snakeMonster, BugCreator, BitingPlant and Skull. Each is laid out on the enemy layer
-/// with the references its script reads, aimed at the level's player.
+/// iceThrower, crazyBall, snakeMonster, BugCreator, BitingPlant and Skull. Each is laid out on the
+/// enemy layer with the references its script reads, aimed at the level's player.
 /// </summary>
 public static partial class GameScenes
 {
